@@ -1,6 +1,5 @@
 using System.Collections;
 using System.Collections.Generic;
-using BayatGames.SaveGameFree;
 using DG.Tweening;
 using LitJson;
 using UnityEngine;

@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Events;
-using Stores;
 using DG.Tweening;
 
 public class LobbyUIButton : MonoBehaviour

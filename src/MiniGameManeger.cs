@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Events;
-using UnityEngine.Assertions;
 
 /// <summary>
 /// Holds the shared mask and loads mini-game prefabs under this object.

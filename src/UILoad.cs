@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Stores;
 using DG.Tweening;
 using UnityEngine.SceneManagement;
 
