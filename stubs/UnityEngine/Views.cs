@@ -5,7 +5,8 @@
 //     "components": { "TypeName": { "field": value, ... }, "TypeName#2": { ... } },
 //     "children": [ view, ... ] }
 // A child may instead be an instance of another view: { "view": "Resources/path", "name": ...,
-// "pos": ..., "active": ..., "set": { "TypeName": { fields } }, "components": ..., "children": ... }.
+// "pos": ..., "active": ..., "set": { "TypeName" or "child/path:TypeName": { fields } }, "components": ...,
+// "children": ... } (set overrides the instance's fields; components and children are added to its root).
 // A field pointing at an object or component names its path ("A/B") inside the same view (in a
 // scene, from a root's name); "res:path" and any Sprite, AudioClip, Texture or ScriptableObject field
 // name a Resources path. A UnityEvent field is a list of { "target": path, "method": name, "arg": v }.
@@ -289,8 +290,10 @@ namespace UnityEngine
                 if (node["set"] is JsonObject set)
                     foreach (var kv in set)
                     {
-                        var comp = go.comps.FirstOrDefault(c => c.GetType() == FindType(kv.Key.Split('#')[0]))
-                            ?? throw new InvalidDataException("No " + kv.Key + " on " + go.name);
+                        int cut = kv.Key.LastIndexOf(':');
+                        var owner = cut < 0 ? go : go.tr.Find(kv.Key.Substring(0, cut))?.go ?? throw new InvalidDataException("No " + kv.Key + " in " + go.name);
+                        var type = FindType(kv.Key.Substring(cut + 1));
+                        var comp = owner.comps.FirstOrDefault(c => c.GetType() == type) ?? throw new InvalidDataException("No " + kv.Key + " in " + go.name);
                         pending.Add(() => Fields.Fill(comp, kv.Value.AsObject(), res));
                     }
             }
