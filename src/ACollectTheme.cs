@@ -43,6 +43,7 @@ public class ACollectTheme : MonoBehaviour
             item.sceneIndex = this.sceneIndex;
             item.InitChip();
         }
+        ShowData();
     }
 
     /// <summary>

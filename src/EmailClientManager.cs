@@ -62,7 +62,7 @@ public class EmailClientManager
        
         // Seeds the per-user state record under the key "SystemEmail" with empty content, so later
         // reads find no read-state entries.
-        string json = JsonUtility.ToJson(new AEmail { content = content,title="SystemEmail"});
+        string json = JsonUtility.ToJson(new AEmail { content = content,title="SystemEmail",senderTime= 10000});
         SFireBaseDataBase.Instance.PostData(path, json, act);
     }
 

@@ -167,12 +167,12 @@ public class SFireBaseAuth
         fsRemoteUserData.lastLoginLocalTime = DateTime.UtcNow.ToFileTimeUtc();//登陆时间
         var userid = auth.CurrentUser.UserId;
         //获取远程数据
-        SFireBaseDataBase.Instance.GetData(userid, (data) =>
+        SFireBaseDataBase.Instance.GetData(userPath + "/" + userid, (data) =>
         {
-            EmailClientManager.CheckHasEmailFolder();
             Debug.Log("登录成功");
             string jsonValue = data.GetRawJsonValue();
             JsonUtility.FromJsonOverwrite(jsonValue, fsRemoteUserData);
+            EmailClientManager.CheckHasEmailFolder();
         }, () =>
         {
         });

@@ -170,7 +170,7 @@ namespace UnityEngine
                     foreach (var x in l) arr.Add(ToJson(x, x?.GetType()));
                     return arr;
             }
-            if (type.IsPrimitive) return JsonValue.Create(Convert.ToDouble(value, CultureInfo.InvariantCulture));
+            if (type.IsPrimitive) return System.Text.Json.JsonSerializer.SerializeToNode(value, type);
             var obj = new JsonObject();
             foreach (var f in Serialized(type)) obj[f.Name] = ToJson(f.GetValue(value), f.FieldType);
             return obj;
