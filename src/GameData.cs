@@ -139,6 +139,7 @@ public class GameData {
             curBetID = value;
             PlayerPrefs.SetInt(CurBetIDStr, curBetID);
             Messenger.Broadcast(CurBetIDStr);
+            Messenger.Broadcast(curBetStr, CurBet);
         }
     }
 

@@ -89,6 +89,7 @@ public class JackPotDate : MonoBehaviour
     private void AddListeners()
     {
         Messenger.AddListener<float>("GameData_CurBet" ,ChooseCurJackpot);
+        LevelCTL.ListenStateType(LevelCTL.LevelStateType.ARoundStart, () => SetJackPot(GameData.gameData.CurBet));
     }
     private void Awake()
     {
@@ -159,6 +160,8 @@ public class JackPotDate : MonoBehaviour
             curCredits = CurTotalSuper;
             CurSuperValue = 0;
         }
+        GameData.WinCredits(curCredits, false);
+        LevelCTL.instance.ASpinWinCredits = curCredits;
         UIJackPot.instance.ShowRewardJackPotForm(curCredits);
         UIJackPot.instance.UpdateJackPot();
     }

@@ -532,8 +532,16 @@ public class LevelCTL : MonoBehaviour
             if (spinResult.JackpotCardNum >= 3)
             {
                 SetCurStateType(LevelStateType.StartJackpotGame);
-                // No jackpot game is loaded; the state is shown for 5 s and the chain continues.
-                Invoke("JackpotGameEnd", 5f);
+                // A machine with JackPotDate pays through its reward form, whose collect ends the
+                // jackpot game; without it the state is shown for 5 s and the chain continues.
+                if (GetComponent<JackPotDate>() == null)
+                {
+                    Invoke("JackpotGameEnd", 5f);
+                }
+                else
+                {
+                    GetComponent<JackPotDate>().GetJackPotReward(spinResult.JackpotCardNum);
+                }
             }
             else
             {

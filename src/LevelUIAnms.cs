@@ -47,6 +47,7 @@ public class LevelUIAnms : MonoBehaviour {
         LevelCTL.ListenStateType(LevelCTL.LevelStateType.OnFreeSpinEnd, OnFreeSpinEnd);
         LevelCTL.ListenStateType(LevelCTL.LevelStateType.StartBonusGame, StartBonusGame);
         LevelCTL.ListenStateType(LevelCTL.LevelStateType.StartJackpotGame, StartJackpotGame);
+        LevelCTL.ListenStateType(LevelCTL.LevelStateType.PlayRoundWinAnm, PlayRoundWinAnm);
 	}
     public void CleanAnm(){
         winTextAnm.SetActive(false);

@@ -24,6 +24,8 @@ public class UIJackPot : MonoBehaviour
     void Awake()
     {
         instance = this;
+        // The level's JackPotDate.Start already updates this UI, so its data is taken here.
+        jackpotDate = LevelCTL.instance.GetComponent<JackPotDate>();
     }
 
     void Start()
