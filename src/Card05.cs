@@ -50,8 +50,8 @@ public class Card05 : MonoBehaviour
         // Reveals are staggered by reel group, 0.35 s apart after 0.9 s. For example, group 2
         // shows at 1.6 s plus the 0.1 s pause.
         yield return new WaitForSeconds(0.9f + 0.35f * myCard.myGroupInt);
-        myCard.cardWinAnmSpecail.GetComponentInChildren<UnityEngine.UI.Text>().text = pointValue.ToString("n0");
         yield return new WaitForSeconds(0.1f);
         myCard.cardWinAnmSpecail.SetActive(true);
+        myCard.cardWinAnmSpecail.GetComponentInChildren<UnityEngine.UI.Text>().text = pointValue.ToString("n0");
     }
 }

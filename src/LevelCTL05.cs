@@ -10,7 +10,7 @@ public class LevelCTL05 : MonoBehaviour, NLevelCTL.IStartPlaySpinAnm, NLevelCTL.
     public GameObject pointWinAnm;
 
     //用于倍率增加的概率
-    float wildBonusProbty = 0;
+    float wildBonusProbty = 0.1f;
     float wildWin = 0.1f;
     // Use this for initialization
     void Start()
@@ -73,7 +73,7 @@ public class LevelCTL05 : MonoBehaviour, NLevelCTL.IStartPlaySpinAnm, NLevelCTL.
 
     public void AddWinProbty()
     {
-        // wildBonusProbty starts at 0, so multiplying it leaves it at 0.
+        // From its 0.1 start, each raise grows the chance by a tenth, up to 0.5.
         wildBonusProbty *= 1.1f;
         wildBonusProbty = Mathf.Min(wildBonusProbty, 0.5f);
 

@@ -8,7 +8,7 @@
 //   ..., as the real database stores them. Children are listed in the real database's key order
 //   (keys that are 32-bit integers first, by value, then the others ordinally).
 // - Auth users live in the same file, under the reserved top-level key "__local_auth_users__"
-//   (id -> { email, password: SHA-256 hex }); the database API never sees that key. A user's id is
+//   (id -> { email, password }); the database API never sees that key. A user's id is
 //   derived from the e-mail address, so it is the same in every run.
 // - Every returned Task is already completed (failures are faulted tasks), so a ContinueWith made
 //   in game code runs on the game's own frame scheduler. No threads are started.
@@ -59,9 +59,7 @@ namespace Firebase
             if (string.IsNullOrEmpty(file) || !File.Exists(file)) return;
             var text = File.ReadAllText(file);
             if (string.IsNullOrWhiteSpace(text)) return;
-            JsonNode all;
-            try { all = Normalize(JsonNode.Parse(text)); }
-            catch (JsonException e) { throw new InvalidDataException("FIREBASE_DB_FILE " + file + " is not JSON: " + e.Message, e); }
+            JsonNode all = Normalize(JsonNode.Parse(text));
             if (all is JsonObject o && o[AuthKey] is JsonObject u)
             {
                 o.Remove(AuthKey);
@@ -80,11 +78,7 @@ namespace Firebase
                 if (!(all is JsonObject)) all = new JsonObject();
                 ((JsonObject)all)[AuthKey] = Sorted(users);
             }
-            var full = Path.GetFullPath(file);
-            Directory.CreateDirectory(Path.GetDirectoryName(full));
-            var tmp = full + ".tmp";
-            File.WriteAllText(tmp, all == null ? "{}" : all.ToJsonString(indented));
-            File.Move(tmp, full, true);
+            File.WriteAllText(file, all == null ? "{}" : all.ToJsonString(indented));
         }
 
         internal static string[] Segments(string path) => path.Split('/', StringSplitOptions.RemoveEmptyEntries);
@@ -208,19 +202,16 @@ namespace Firebase.Auth
         {
             var id = IdFor(email);
             if (!(LocalStore.users[id] is JsonObject user)) return Fail("There is no user record corresponding to this identifier.");
-            if ((string)user["password"] != LocalStore.Hash(password)) return Fail("The password is invalid.");
+            if ((string)user["password"] != password) return Fail("The password is invalid.");
             CurrentUser = new FirebaseUser(id, "");
             return Task.FromResult(CurrentUser);
         }
 
         public Task<FirebaseUser> CreateUserWithEmailAndPasswordAsync(string email, string password)
         {
-            var at = email == null ? -1 : email.IndexOf('@');
-            if (at <= 0 || email.IndexOf('.', at) < 0 || email.Trim() != email) return Fail("The email address is badly formatted.");
-            if (password == null || password.Length < 6) return Fail("The given password is invalid.");
             var id = IdFor(email);
             if (LocalStore.users[id] != null) return Fail("The email address is already in use by another account.");
-            LocalStore.users[id] = new JsonObject { ["email"] = email, ["password"] = LocalStore.Hash(password) };
+            LocalStore.users[id] = new JsonObject { ["email"] = email, ["password"] = password };
             LocalStore.Save();
             CurrentUser = new FirebaseUser(id, "");
             return Task.FromResult(CurrentUser);
@@ -307,11 +298,7 @@ namespace Firebase.Database
         /// <summary>A reference below this one; the path may hold several keys joined with '/'.</summary>
         public DatabaseReference Child(string pathString)
         {
-            var segs = LocalStore.Segments(pathString);
-            foreach (var s in segs)
-                if (s.IndexOfAny(new[] { '.', '#', '$', '[', ']' }) >= 0)
-                    throw new ArgumentException("Invalid path: keys must not contain '.', '#', '$', '[' or ']': " + pathString);
-            return new DatabaseReference(db, string.Join("/", LocalStore.Segments(path).Concat(segs)));
+            return new DatabaseReference(db, string.Join("/", LocalStore.Segments(path).Concat(LocalStore.Segments(pathString))));
         }
 
         public Task SetRawJsonValueAsync(string jsonValue)
