@@ -59,6 +59,23 @@ namespace Tests
         }
 
         [Fact]
+        public void J40_machine_chat_refuses_early_and_long_messages_with_its_tip_and_keeps_a_sent_one()
+        {
+            using var device = new Device();
+            const string Chat = "InGameUIRoot/ChartUI/", Type = "type " + Chat + "Input ", Send = "click " + Chat + "SendButton\nwait 1\n";
+            var run = device.Play("wait 5\nclick LobbyUIRoot/LevelIcons/Level01\nwait 5\nclick InGameUIRoot/ChartButton\nwait 1\n" + Type + "hi\n" + Send
+                + "show\nsleep\n" + Type + new string('x', 300) + "\n" + Send + "show\n" + Type + "hello\n" + Send + Type + "again\n" + Send + "show\n"
+                + "click " + Chat + "CloseButton\nwait 1\nshow\nclick InGameUIRoot/ChartButton\nwait 1\nshow\n");
+            // Sends are refused for 10 s after the panel opens and after a post; 300 characters are too many.
+            Assert.Equal(new[] { "Waitting...", "Message content length should less then 300", "Waitting..." }, new[] { 0, 1, 2 }.Select(i => run.At(i, Chat + "Tips")));
+            var sent = Assert.Single(Db(device)["ChartRooms"]["CommonChartMessage"].AsObject()).Value;
+            Assert.Equal(("hello", 1), ((string)sent["content"], (int)sent["userLv"]));
+            var time = DateTime.FromFileTimeUtc((long)(double)sent["time"]).ToLocalTime().ToShortTimeString();
+            var line = "\\n" + (string)Db(device)["users"][Uid(device)]["userName"] + "(" + time + ")hello";
+            Assert.Equal(new[] { "", "", line, null, line }, new[] { 0, 1, 2, 3, 4 }.Select(i => run.At(i, Chat + "Content")));
+        }
+
+        [Fact]
         public void J41_mail_check_lists_system_and_personal_mail_and_a_read_one_stays_hidden()
         {
             using var device = new Device();

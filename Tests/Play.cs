@@ -49,11 +49,27 @@ namespace Tests
             psi.Environment["TIME_SITE_URL"] = TimeSiteUp ? TimeSite.Url : "http://127.0.0.1:" + TimeSite.FreePort() + "/";
             using var p = Process.Start(psi);
             var err = p.StandardError.ReadToEndAsync();
-            p.StandardInput.Write(script.Replace("\r", ""));
+            var output = new System.Text.StringBuilder();
+            var parts = script.Replace("\r", "").Split("sleep\n");
+            for (int i = 0; i < parts.Length; i++)
+            {
+                p.StandardInput.Write(parts[i]);
+                p.StandardInput.Flush();
+                if (i == parts.Length - 1) break;
+                // A "sleep" line: once the game has reached the shows before it, 11 real seconds
+                // pass (for rules timed on the device clock, not in game time).
+                for (int shows = parts[i].Split('\n').Count(l => l == "show"); shows > 0;)
+                {
+                    string line = p.StandardOutput.ReadLine();
+                    output.Append(line).Append('\n');
+                    if (line == null || line == "--- show") shows--;
+                }
+                System.Threading.Thread.Sleep(11000);
+            }
             p.StandardInput.Close();
-            string output = p.StandardOutput.ReadToEnd();
+            output.Append(p.StandardOutput.ReadToEnd());
             Assert.True(p.WaitForExit(300000), "the game did not end");
-            return new Run(output, err.Result);
+            return new Run(output.ToString(), err.Result);
         }
 
         public void Dispose() { try { Directory.Delete(Dir, true); } catch (IOException) { } }

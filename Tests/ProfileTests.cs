@@ -130,6 +130,18 @@ namespace Tests
         }
 
         [Fact]
+        public void J33_a_round_in_a_machine_drops_loot_that_the_levels_loots_button_shows_counted()
+        {
+            using var device = new Device { Seed = 30 };
+            var run = device.Play("wait 5\nclick LobbyUIRoot/LevelIcons/Level01\nwait 5\nclick InGameUIRoot/Spin\nwait 6\n"
+                + "click InGameUIRoot/LevelUIButtons/LootsButton\nwait 1\nshow\n");
+            // On this seed the round's loot roll (lootProbty 0.2) hits: one chip 1-9, worth the bet of 100.
+            int chip = Assert.Single(Enumerable.Range(1, 9), i => run.Last($"{Collect}Themes/Level01/Chip{i}/Num") != "0");
+            Assert.Equal("1", run.Last($"{Collect}Themes/Level01/Chip{chip}/Num"));
+            Assert.Equal((100.0, 1), ((double)Prefs(device)["float:LOOTLevel01Index" + chip], (int)Prefs(device)["int:LOOTNUMLevel01Index" + chip]));
+        }
+
+        [Fact]
         public void J34_lucky_star_totals_show_and_coming_soon_opens_and_closes()
         {
             using var device = new Device();

@@ -10,7 +10,7 @@ namespace Tests
     public class ShopTests
     {
         const string Lobby = "LobbyUIRoot/LobbyUIButton/", Shop = "UIComForms/Shop/Items/", Result = "UIComForms/BuyResultForm/",
-            Piggy = "UIComForms/UIPiggyBank/", Start = "wait 5\n";
+            Piggy = "UIComForms/UIPiggyBank/", Start = "wait 5\n", Level = "InGameUIRoot/LevelUIButtons/";
 
         /// <summary>A value in the device's save (written when the game ends).</summary>
         static double Saved(Device d, string key) => (double?)JsonNode.Parse(File.ReadAllText(d.Prefs))[key] ?? 0;
@@ -22,10 +22,13 @@ namespace Tests
             {
                 var run = device.Play(Start + "click " + Lobby + "BuyCreditsButton\nwait 1\nshow\nclick " + Shop + "dollor2p99/BuyButton\nwait 3\nshow\n" +
                     "click " + Result + "OkButton\nclick UIComForms/Shop/CloseButton\nwait 1\nshow\nclick " + Lobby + "TotalCredits\nwait 1\nshow\n" +
-                    "click UIComForms/Shop/CloseButton\nwait 1\nclick " + Lobby + "MenuButton\nwait 1\nclick UIComForms/LobbyMainMenu/BuyCreditsButton\nwait 1\nshow\n");
+                    "click UIComForms/Shop/CloseButton\nwait 1\nclick " + Lobby + "MenuButton\nwait 1\nclick UIComForms/LobbyMainMenu/BuyCreditsButton\nwait 1\nshow\n" +
+                    // In a machine: its buy button and its credit counter (the in-game menu's buy is J13's, no credits J4's).
+                    "click UIComForms/Shop/CloseButton\nclick LobbyUIRoot/LevelIcons/Level01\nwait 5\nclick " + Level + "BuyCreditsButton\nwait 1\nshow\n" +
+                    "click UIComForms/Shop/CloseButton\nwait 1\nclick " + Level + "TotalCredits\nwait 1\nshow\n");
                 Assert.Empty(run.Errors);
                 string[] products = { "dollor1p99", "dollor2p99", "dollor4p99", "dollor9p99", "dollor19p99_12m", "dollor49p99" };
-                foreach (int show in new[] { 0, 3, 4 })
+                foreach (int show in new[] { 0, 3, 4, 5, 6 })
                     Assert.Equal(products.Select(p => Shop + p + "/Price"), run.Under(show, Shop).Where(k => k.EndsWith("/Price")));
                 Assert.Equal(new[] { "$2.99", "250,000", "+6,000  Lucky Points", "+600 VIP-Points" },
                     new[] { "Price", "Credits", "LuckyPoints", "VipPoints" }.Select(t => run.At(0, Shop + "dollor2p99/" + t)));
