@@ -1,10 +1,8 @@
 using System;
-using System.Globalization;
-using System.IO;
 using System.Linq;
-using System.Text.Json.Nodes;
 using UnityEngine;
 using Xunit;
+using static Tests.Machines;
 
 namespace Tests
 {
@@ -16,16 +14,6 @@ namespace Tests
         const float Vip3Daily = 1.4f, Vip3Hour = 1.4f; // Configs/VipInfo.json, level 3 (no slot x 1.4 is another slot)
         static readonly float[] Wheel = { 660, 20000, 1800, 1300, 1100, 3000, 1500, 4000, 7777, 1300, 3100, 1500 };
 
-        static float Money(string text) => float.Parse(text, NumberStyles.Number, CultureInfo.InvariantCulture);
-
-        /// <summary>Changes the device's save between runs (as a player's history would have left it).</summary>
-        static void Save(Device device, Action<JsonObject> change)
-        {
-            var prefs = File.Exists(device.Prefs) ? JsonNode.Parse(File.ReadAllText(device.Prefs)).AsObject() : new JsonObject();
-            change(prefs);
-            File.WriteAllText(device.Prefs, prefs.ToJsonString());
-        }
-
         [Fact]
         public void J27_daily_bonus_shows_the_week_pays_today_times_vip_and_once_a_day()
         {
@@ -34,7 +22,7 @@ namespace Tests
             var run = device.Play("wait 5\nclick LobbyUIRoot/ShowDailyBonusButton\nwait 2\nshow\n"
                 + $"click {Daily}CollectButton\nwait 4\nshow\n");
             for (int day = 1; day <= 7; day++)
-                Assert.Equal(day.ToString("n0", CultureInfo.InvariantCulture) + ",000\\ncredits", run.At(0, Daily + "Bonuses/" + day));
+                Assert.Equal(N(day, 0) + ",000\\ncredits", run.At(0, Daily + "Bonuses/" + day));
             Assert.Equal("DAY 1:", run.At(0, Daily + "CurDay"));
             Assert.Equal("1,000.00", run.At(0, Daily + "CurRewardValue"));
             Assert.Equal("+500.00  Lucky Points", run.At(0, Daily + "LuckyPoints"));
@@ -73,14 +61,14 @@ namespace Tests
             var run = device.Play($"wait 5\nshow\nclick {Hourly}\nwait 1\nclick UIComForms/Turntable/spinButton\nwait 12\nshow\n"
                 + $"click {Hourly}\nwait 5\nshow\n");
             Assert.Equal("SPIN", run.At(0, Hourly + "/Text"));
-            float afterWheel = Money(run.At(1, Credits));
+            double afterWheel = Money(run.At(1, Credits));
             Assert.Contains(Wheel, v => Math.Abs(5000 + v * Vip3Hour - afterWheel) < 0.01);
             Assert.Empty(run.Under(1, "UIComForms/Turntable"));
             Assert.Equal("COLLECT", run.At(1, Hourly + "/Text"));
             Assert.Equal(afterWheel + hour, Money(run.Last(Credits)), 2);
             var left = run.Last(Hourly + "/Text").Split(':').Select(int.Parse).ToArray();
             Assert.InRange(left[0] * 3600 + left[1] * 60 + left[2], 3590, 3600);
-            var prefs = JsonNode.Parse(File.ReadAllText(device.Prefs));
+            var prefs = Prefs(device);
             Assert.Equal(1, (int)prefs["int:UICollectBonus_CollectTime"]);
 
             // An hour later with four lamps lit: the collect is due, pays, lights the fifth and arms the wheel.

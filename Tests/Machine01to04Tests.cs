@@ -1,10 +1,8 @@
 using System;
 using System.Collections.Generic;
-using System.Globalization;
-using System.IO;
 using System.Linq;
-using System.Text.Json.Nodes;
 using Xunit;
+using static Tests.Machines;
 
 namespace Tests
 {
@@ -14,57 +12,9 @@ namespace Tests
     /// </summary>
     public class Machine01to04Tests
     {
-        const string UI = "InGameUIRoot/LevelUIButtons/", Tips = "InGameUIRoot/Spin/FreeSpinTips/", Spin = "click InGameUIRoot/Spin\n",
-            Collect = "click UIComForms/BigWinAnm/CollectButton\nclick UIComForms/BigWinAnm/CollectButton\n";
-
-        /// <summary>A locked machine is entered through the watch-ad view.</summary>
-        static string Enter(int level) => "wait 5\nclick LobbyUIRoot/LevelIcons/Level0" + level + "\nwait 1\n" +
-            (level > 1 ? "click UIComForms/WatchAdOpenLevelView(Clone)/WatchButton\nwait 5\n" : "wait 4\n");
-
-        static JsonNode Read(string path) => JsonNode.Parse(File.ReadAllText(Path.Combine(Device.Root, "Assets/Resources/00Level/Shared", path)));
-        static readonly JsonNode Symbols = Read("CardData.prefab.json"), Lines = Read("WinLines.prefab.json");
-        static double Money(string text) => double.Parse(text, NumberStyles.Number, CultureInfo.InvariantCulture);
-        static string N(double value) => value.ToString("n2", CultureInfo.InvariantCulture);
-
-        /// <summary>The symbol shown at a group and row of a machine's board.</summary>
-        static string At(Dictionary<string, string> show, int level, int group, int row) =>
-            show["Level0" + level + "(Clone)/Cards/Group" + group + "/Row" + row].Substring(7);
-
-        static IEnumerable<string> Board(Dictionary<string, string> show, int level) =>
-            from g in Enumerable.Range(1, 5) from r in Enumerable.Range(1, 3) select At(show, level, g, r);
-
         /// <summary>Level02's wild masks, named "GroupGG_RowRR" under the cards.</summary>
         static string[] Masks(Dictionary<string, string> show) =>
             show.Keys.Where(k => k.StartsWith("Level02(Clone)/Cards/Group0") && k.Contains('_')).Select(k => k.Substring(21)).ToArray();
-
-        /// <summary>
-        /// What a board pays in bets on the shared pay lines: read from group 1, a wild (or a masked
-        /// place) extends the run, the first other symbol fixes it, 3+ of a paying symbol pay its
-        /// value, and a line whose run holds a wild is multiplied by mult.
-        /// </summary>
-        static double LineBets(Dictionary<string, string> show, int level, int mult = 1, string[] wilds = null)
-        {
-            double total = 0;
-            foreach (var line in Lines["components"]["DataSaver_WinLinesOrder"]["lineOrders"].AsArray())
-            {
-                var rows = line["alineList"].AsArray().Select(n => (int)n).ToArray();
-                string type = null;
-                int run = 0;
-                bool wild = false;
-                for (int g = 1; g <= 5; g++)
-                {
-                    string s = wilds != null && wilds.Contains("Group0" + g + "_Row0" + rows[g]) ? "Wild" : At(show, level, g, rows[g]);
-                    if (s == "Wild") wild = true;
-                    else if (type == null || s == type) type = s;
-                    else break;
-                    run = g;
-                }
-                var prob = Symbols["children"].AsArray().Select(c => c["components"]["ACardProb"]).FirstOrDefault(p => (string)p["cardType"] == type);
-                if (run >= 3 && prob != null && prob["isSpecailCard"] == null)
-                    total += (double)prob["cardValues"][run] * (wild ? mult : 1);
-            }
-            return total;
-        }
 
         [Fact]
         public void J15_level01_multiplies_wild_lines_offers_free_spin_packages_and_toggles_the_music_show()
@@ -72,20 +22,20 @@ namespace Tests
             using var device = new Device { Seed = 14 };
             const string Music = "click Level01(Clone)/MusicShowButton\nwait 1\n", Shape = "Level01(Clone)/AudioSpectrue/AudioShape";
             var run = device.Play(Enter(1) + Music + "show\n" + Music + Spin + "wait 3\nshow\nwait 12\nshow\nclick UIComForms/ChooseFreeSpin/Buttons/100\nwait 3\nshow\n" +
-                string.Concat(Enumerable.Repeat("wait 3\n" + Collect, 12)) + "wait 10\nshow\n");
+                Repeat("wait 3\n" + Collect + Collect, 12) + "wait 10\nshow\n");
             // The music show starts hidden; the button shows the spectrum bars and hides them again.
             Assert.Equal("sprite AudioShape", run.At(0, Shape));
             Assert.NotNull(run.At(0, Shape + "(Clone)"));
             Assert.Empty(run.Under(1, "Level01(Clone)/AudioSpectrue"));
             // The first spin rolled X2 on a winning line with a wild, and three free-spin symbols.
-            double bets = LineBets(run.Shows[1], 1, 2);
+            double bets = LineBets(Board(run.Shows[1], 1), 2);
             Assert.Equal("X2", run.At(1, "Level01(Clone)/WildBet"));
-            Assert.True(bets > LineBets(run.Shows[1], 1), "seed 14: no winning line holds a wild");
-            Assert.Equal(3, Board(run.Shows[1], 1).Count(s => s == "FreeSpin"));
+            Assert.True(bets > LineBets(Board(run.Shows[1], 1)), "seed 14: no winning line holds a wild");
+            Assert.Equal(3, Cards(run.Shows[1], 1).Count(s => s == "FreeSpin"));
             Assert.Equal(N(bets * 100), run.At(2, UI + "WinCredits"));
             // The "100" package: 3 free spins.
             Assert.Equal(("3", "3"), (run.At(3, Tips + "TotalTimes"), run.At(3, Tips + "CurTimes")));
-            Assert.Equal("SPIN", run.Last("InGameUIRoot/Spin/SpinText"));
+            Assert.Equal("SPIN", run.Last(SpinText));
             Assert.Equal(N(4900 + Money(run.Last(UI + "WinCredits"))), run.Last(UI + "TotalCredits"));
         }
 
@@ -93,30 +43,29 @@ namespace Tests
         public void J16_level02_sticks_wilds_during_free_spins_and_keeps_wilds_off_reel_1()
         {
             using var device = new Device { Seed = 4 };
-            var run = device.Play(Enter(2) + Spin + "wait 3\nshow\n" + string.Concat(Enumerable.Repeat("wait 4\nshow\n" + Collect, 18)) + Spin + "wait 3\nshow\n");
-            Assert.True(Board(run.Shows[0], 2).Count(s => s == "FreeSpin") >= 3, "seed 4: no free spins");
-            var free = run.Shows.Where(s => s["InGameUIRoot/Spin/SpinText"] == "FREE\\nSPIN").Select(Masks).ToList();
+            var run = device.Play(Enter(2) + Spin + "wait 3\nshow\n" + Repeat("wait 4\nshow\n" + Collect + Collect, 18) + Spin + "wait 3\nshow\n");
+            Assert.True(Cards(run.Shows[0], 2).Count(s => s == "FreeSpin") >= 3, "seed 4: no free spins");
+            var free = run.Shows.Where(s => s[SpinText] == "FREE\\nSPIN").Select(Masks).ToList();
             // A wild stays for the rest of the free spins; none is on reel 1.
             for (int i = 1; i < free.Count; i++) Assert.Empty(free[i - 1].Except(free[i]));
             Assert.True(free[^1].Length >= 5);
             Assert.DoesNotContain(free[^1], m => m.StartsWith("Group01"));
             // Seed 4: the second free spin pays only through its stuck wilds.
             string[] masks = Masks(run.Shows[5]);
-            Assert.Equal(0, LineBets(run.Shows[5], 2));
-            Assert.Equal(LineBets(run.Shows[5], 2, 1, masks) * 100, Money(run.At(6, UI + "WinCredits")) - Money(run.At(5, UI + "WinCredits")), 2);
+            Assert.Equal(0, LineBets(Board(run.Shows[5], 2)));
+            Assert.Equal(LineBets(Board(run.Shows[5], 2), wilds: masks.Select(m => (m[6] - '0', m[12] - '0'))) * 100, Money(run.At(6, UI + "WinCredits")) - Money(run.At(5, UI + "WinCredits")), 2);
             // The first paid spin after the free spins clears the masks.
             Assert.Empty(Masks(run.Shows[^1]));
-            Assert.DoesNotContain(Enumerable.Range(1, 3), r => At(run.Shows[0], 2, 1, r) == "Wild" || At(run.Shows[^1], 2, 1, r) == "Wild");
+            Assert.DoesNotContain(Enumerable.Range(1, 3), r => Board(run.Shows[0], 2)[1, r] == "Wild" || Board(run.Shows[^1], 2)[1, r] == "Wild");
         }
 
         [Fact]
         public void J17_level03_fills_an_egg_per_free_spin_trigger_and_the_fifth_gives_100_free_spins()
         {
             using var device = new Device { Seed = 3 };
-            string round = Spin + "wait 3\nshow\nwait 4\n" + Collect + "click MiniGameManeger/Bonus_Baoxiang(Clone)/Box1\nwait 1\n",
+            string round = Spin + "wait 3\nshow\nwait 4\n" + Collect + Collect + "click MiniGameManeger/Bonus_Baoxiang(Clone)/Box1\nwait 1\n",
                 bet = "click " + UI + "AddBet\nwait 0.1\nshow\nclick " + UI + "DecBet\n";
-            var run = device.Play(Enter(3) + string.Concat(Enumerable.Repeat(round, 9)) + bet + string.Concat(Enumerable.Repeat(round, 135)) + bet +
-                string.Concat(Enumerable.Repeat(round, 25)));
+            var run = device.Play(Enter(3) + Repeat(round, 9) + bet + Repeat(round, 135) + bet + Repeat(round, 25));
             Assert.DoesNotContain(run.Errors, e => e.StartsWith("! not interactable"));
             // Each free-spin round starts from a spin with 3+ FreeSpin symbols: the first four fill eggs and
             // pay the FreeSpin card's spins, the fifth egg pays 100; the eggs start again after it.
@@ -125,7 +74,7 @@ namespace Tests
             Assert.All(rounds.Take(4).Append(rounds[5]), t => Assert.Contains(t, new[] { "8", "10", "15" }));
             // Between rounds the bet stays locked from the first egg (show 9) until the 100 free spins end (show 145).
             Assert.Equal(("100", "200"), (run.At(9, UI + "Bet"), run.At(145, UI + "Bet")));
-            Assert.Equal("SPIN", run.At(145, "InGameUIRoot/Spin/SpinText"));
+            Assert.Equal("SPIN", run.At(145, SpinText));
         }
 
         [Fact]
@@ -135,9 +84,9 @@ namespace Tests
             const string Game = "MiniGameManeger/Level04MiniGame(Clone)/";
             var run = device.Play(Enter(4) + Spin + "wait 3\nshow\nwait 3\nclick " + Game + "One/Pick2\nwait 5\nclick " + Game + "Two/Pick1\nwait 5\nclick " + Game +
                 "Three/Pick3\nwait 3\nshow\nclick " + Game + "GameOver/CollectButton\nwait 10\nshow\n" +
-                string.Concat(Enumerable.Repeat(Spin + "wait 3\nshow\nwait 6\n" + Collect + "wait 1\n", 5)) + "wait 3\nclick " + Game + "One/Pick1\nwait 1\nshow\n");
+                Repeat(Spin + "wait 3\nshow\nwait 6\n" + Collect + Collect + "wait 1\n", 5) + "wait 3\nclick " + Game + "One/Pick1\nwait 1\nshow\n");
             Func<int, string, double> at = (i, path) => Money(run.At(i, Game + path));
-            int Points(int i) => Board(run.Shows[i], 4).Count(s => s == "ProgressPoint");
+            int Points(int i) => Cards(run.Shows[i], 4).Count(s => s == "ProgressPoint");
             // A new game starts the bar at 80 of 10, so the first spin opens the bonus, seeded with 40 max
             // bets (level 1: 300) plus the bet for each ProgressPoint.
             double start = 40 * 300 + 100 * Points(0), one = at(1, "OneCredits"), two = at(1, "TwoCredits"), three = at(1, "ThreeBet"), total = at(1, "GameOver/TotalWin");
@@ -145,7 +94,7 @@ namespace Tests
             Assert.InRange(two, 0.01 * start - 0.5, 0.05 * start + 0.5);
             Assert.InRange(three, 3, 5);
             Assert.InRange(total - (one + two) * three, -5.5, 5.5);
-            Assert.InRange(Money(run.At(2, UI + "TotalCredits")) - (4900 + total + LineBets(run.Shows[0], 4) * 100), -0.5, 0.5);
+            Assert.InRange(Money(run.At(2, UI + "TotalCredits")) - (4900 + total + LineBets(Board(run.Shows[0], 4)) * 100), -0.5, 0.5);
             Assert.Empty(run.Under(2, Game));
             // Then the bar fills from 0: the bonus opens after the spin that brings it to 10.
             var points = Enumerable.Range(3, 5).Select(Points).ToArray();

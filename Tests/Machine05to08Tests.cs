@@ -1,10 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
-using System.IO;
 using System.Linq;
-using System.Text.Json.Nodes;
 using Xunit;
+using static Tests.Machines;
 
 namespace Tests
 {
@@ -14,70 +13,24 @@ namespace Tests
     /// </summary>
     public class Machine05to08Tests
     {
-        const string UI = "InGameUIRoot/LevelUIButtons/", Spin = "click InGameUIRoot/Spin\n", Shows = "wait 0.5\nshow\n",
-            Collect = "click UIComForms/BigWinAnm/CollectButton\nclick UIComForms/BigWinAnm/CollectButton\nclick UIComForms/FreeSpinComb/CloseButton\n" +
-            "click MiniGameManeger/Bonus_Baoxiang(Clone)/Box1\n";
-
-        static string Enter(int level) => "wait 5\nclick LobbyUIRoot/LevelIcons/Level0" + level + "\nwait 1\nclick UIComForms/WatchAdOpenLevelView(Clone)/WatchButton\nwait 5\n";
-        static string Repeat(string s, int n) => string.Concat(Enumerable.Repeat(s, n));
-        static string N(double value) => value.ToString("n2", CultureInfo.InvariantCulture);
-
-        static JsonNode Read(string path) => JsonNode.Parse(File.ReadAllText(Path.Combine(Device.Root, "Assets", path)).TrimStart('\uFEFF'));
-        static readonly JsonNode[] Probs = Read("Resources/00Level/Shared/CardData.prefab.json")["children"].AsArray().Select(c => c["components"]["ACardProb"]).ToArray();
-        static readonly int[][] Lines = Read("Resources/00Level/Shared/WinLines.prefab.json")["components"]["DataSaver_WinLinesOrder"]["lineOrders"].AsArray()
-            .Select(l => l["alineList"].AsArray().Select(n => (int)n).ToArray()).ToArray();
-
-        /// <summary>The symbols a show prints for a level's cards, [group 0..5, row 0..3], by card object.</summary>
-        static string[,] Board(Dictionary<string, string> show, string level)
-        {
-            var board = new string[6, 4];
-            for (int g = 0; g < 6; g++)
-                for (int r = 0; r < 4; r++)
-                    board[g, r] = show.TryGetValue(level + "(Clone)/Cards/Group" + g + "/Row" + r, out var s) ? s.Substring(7) : null;
-            return board;
-        }
+        const string Shows = "wait 0.5\nshow\n";
 
         /// <summary>Boards that stood still over two shows in a row (the reels had stopped), with their show.</summary>
-        static IEnumerable<(int show, string[,] board)> Settled(Run run, string level, int first = 0) =>
+        static IEnumerable<(int show, string[,] board)> Settled(Run run, int level, int first = 0) =>
             from i in Enumerable.Range(first, run.Shows.Count - first - 1)
             let b = Board(run.Shows[i], level)
             where b.Cast<string>().SequenceEqual(Board(run.Shows[i + 1], level).Cast<string>())
             select (i, b);
-
-        /// <summary>
-        /// What the board pays on the pay lines, in bets: read from group 1, a wild extends the run,
-        /// the first other symbol fixes it; 3 or more of a paying symbol pay its value for the count.
-        /// The cards of paying runs are added to won.
-        /// </summary>
-        static double Pay(string[,] board, HashSet<(int, int)> won = null)
-        {
-            double total = 0;
-            foreach (var line in Lines)
-            {
-                string type = null;
-                int run = 0;
-                for (int g = 1; g <= 5 && (board[g, line[g]] == "Wild" || type == null || board[g, line[g]] == type); g++)
-                {
-                    if (board[g, line[g]] != "Wild") type = board[g, line[g]];
-                    run = g;
-                }
-                var prob = Probs.FirstOrDefault(p => (string)p["cardType"] == type);
-                if (run < 3 || prob == null || prob["isSpecailCard"] != null) continue;
-                total += (double)prob["cardValues"][run];
-                for (int g = 1; g <= run; g++) won?.Add((g, line[g]));
-            }
-            return total;
-        }
 
         [Fact]
         public void J19_on_its_chance_each_wild_in_view_pays_the_bet_on_top_of_the_line_wins()
         {
             using var device = new Device { Seed = 11 };
             var run = device.Play(Enter(5) + Spin + "wait 3\nshow\nwait 15\nshow\n");
-            var board = Board(run.Shows[0], "Level05");
+            var board = Board(run.Shows[0], 5);
             var wilds = (from g in Enumerable.Range(1, 5) from r in Enumerable.Range(1, 3) where board[g, r] == "Wild"
                          select "Level05(Clone)/Cards/Group" + g + "/Row" + r + "/Row" + r + "_SpecailAnm").ToList();
-            double lines = Pay(board);
+            double lines = LineBets(board);
             Assert.True(wilds.Count >= 2 && lines > 0, "seed 11 no longer gives line wins and wilds");
             // Each wild in view shows the bet it pays, and no other card does.
             Assert.Equal(wilds.Select(w => "100"), wilds.Select(w => run.At(0, w)));
@@ -90,13 +43,13 @@ namespace Tests
         {
             using var device = new Device { Seed = 48 };
             var run = device.Play(Enter(6) + Spin + "wait 3\nshow\n" + Repeat(Shows, 20) + "wait 15\nshow\n");
-            var first = Board(run.Shows[0], "Level06");
-            var won = new HashSet<(int, int)>();
-            double firstWin = Pay(first, won);
+            var first = Board(run.Shows[0], 6);
+            var won = new HashSet<(int g, int r)>();
+            double firstWin = LineBets(first, won: won);
             int x2 = run.Shows.FindIndex(s => s.GetValueOrDefault("Level06(Clone)/BonusBet") == "X2");
             Assert.True(firstWin > 0 && x2 > 0, "seed 48 no longer cascades");
             // Each reel now holds its replaced cards on top and, below them, the cards that stayed, in order.
-            var shown = Board(run.Shows[x2], "Level06");
+            var shown = Board(run.Shows[x2], 6);
             var next = new string[6, 4];
             for (int g = 1; g <= 5; g++)
             {
@@ -104,7 +57,7 @@ namespace Tests
                 for (int i = 0; i < 3; i++) next[g, i + 1] = shown[g, order[i]];
                 foreach (int r in order.Where(r => !won.Contains((g, r)))) Assert.Equal(first[g, r], shown[g, r]);
             }
-            double secondWin = Pay(next);
+            double secondWin = LineBets(next);
             Assert.True(secondWin > 0);
             // The second win of the chain pays x2; the third board pays nothing and the chain ends.
             Assert.Equal(N(4900 + 100 * (firstWin + 2 * secondWin)), run.Last(UI + "TotalCredits"));
@@ -115,11 +68,10 @@ namespace Tests
         public void J21_during_free_spins_reels_2_to_4_may_turn_wild_and_stay_wild_for_the_round()
         {
             using var device = new Device { Seed = 12 };
-            var run = device.Play(Enter(7) + Spin + Repeat(Collect + Repeat(Shows, 8), 30) + Spin + "wait 5\nshow\n" + Shows);
+            var run = device.Play(Enter(7) + Spin + Repeat(Onward + Repeat(Shows, 8), 30) + Spin + "wait 5\nshow\n" + Shows);
             var wildReels = new List<int>();
-            const string Tips = "InGameUIRoot/Spin/FreeSpinTips/";
             // Boards of free spins: the count shown is below the total.
-            foreach (var (show, board) in Settled(run, "Level07").Where(s => int.TryParse(run.At(s.show, Tips + "CurTimes"), out int left) && left < int.Parse(run.At(s.show, Tips + "TotalTimes"))))
+            foreach (var (show, board) in Settled(run, 7).Where(s => int.TryParse(run.At(s.show, Tips + "CurTimes"), out int left) && left < int.Parse(run.At(s.show, Tips + "TotalTimes"))))
             {
                 var wild = from g in Enumerable.Range(0, 6) from r in Enumerable.Range(0, 4) where board[g, r] == "Wild" select g;
                 var full = Enumerable.Range(0, 6).Where(g => Enumerable.Range(1, 3).All(r => board[g, r] == "Wild")).ToList();
@@ -130,7 +82,7 @@ namespace Tests
             }
             Assert.Equal(new[] { 2, 3, 4 }, wildReels);
             // The next paid spin has none.
-            var last = Settled(run, "Level07", run.Shows.Count - 2).Single().board;
+            var last = Settled(run, 7, run.Shows.Count - 2).Single().board;
             Assert.DoesNotContain(Enumerable.Range(1, 5), g => Enumerable.Range(1, 3).All(r => last[g, r] == "Wild"));
         }
 
@@ -140,13 +92,13 @@ namespace Tests
             using var device = new Device { Seed = 1 };
             const string Choose = "click UIComForms/ChooseBet/";
             var run = device.Play(Enter(8) + "show\n" + Choose + "AddBet\nshow\n" + Choose + "SubBet\n" + Choose + "ConfirmButton\nwait 1\nclick " + UI + "AddBet\nwait 1\nshow\n" +
-                Repeat(Spin + "wait 7\nshow\n" + Shows + "wait 4\n" + Collect, 130));
+                Repeat(Spin + "wait 7\nshow\n" + Shows + "wait 4\n" + Onward, 130));
             Assert.Equal(new[] { "100", "200", null }, run.Shows.Take(3).Select(s => s.GetValueOrDefault("UIComForms/ChooseBet/Bet")));
             // The confirmed bet is locked: the level's + leaves it.
             Assert.Equal("100", run.At(2, UI + "Bet"));
-            double[] need = Read("StreamingAssets/Info/GradeInfo.json").AsArray().Select(r => (double)r["levelUpNeedExp"]).ToArray();
+            double[] need = Table("GradeInfo", "levelUpNeedExp");
             var rounds = new List<int>();
-            foreach (var (show, board) in Settled(run, "Level08", 3))
+            foreach (var (show, board) in Settled(run, 8, 3))
             {
                 // Paid rounds so far, from the exp they gave (100 each).
                 int level = int.Parse(run.At(show, UI + "CurLevel"));

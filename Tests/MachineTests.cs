@@ -1,11 +1,11 @@
 using System;
 using System.Collections.Generic;
-using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Text.Json.Nodes;
 using System.Text.RegularExpressions;
 using Xunit;
+using static Tests.Machines;
 
 namespace Tests
 {
@@ -15,59 +15,14 @@ namespace Tests
     /// </summary>
     public class MachineTests
     {
-        const string Icons = "LobbyUIRoot/LevelIcons/", UI = "InGameUIRoot/LevelUIButtons/", SpinText = "InGameUIRoot/Spin/SpinText",
-            Cards = "Level01(Clone)/Cards/", Menu = "UIComForms/MainMenuForm/", Lobby = "UIComForms/LobbyMainMenu/", Lucky = "MiniGameManeger/LuckyCards(Clone)/",
-            ToLevel = "click " + Icons + "Level01\nwait 5\n", Enter = "wait 5\n" + ToLevel, Spin = "click InGameUIRoot/Spin\n", Collect = "click UIComForms/BigWinAnm/CollectButton\n";
+        const string Icons = "LobbyUIRoot/LevelIcons/", Menu = "UIComForms/MainMenuForm/", Lobby = "UIComForms/LobbyMainMenu/", Lucky = "MiniGameManeger/LuckyCards(Clone)/";
+        static readonly JsonNode Jackpot = Read("Resources/00Level/Level01/prefabs/Level01.prefab.json")["components"]["JackPotDate"];
 
-        static JsonNode Read(string path) => JsonNode.Parse(File.ReadAllText(Path.Combine(Device.Root, "Assets", path)).TrimStart('\uFEFF'));
-        static readonly JsonNode Symbols = Read("Resources/00Level/Shared/CardData.prefab.json"), Lines = Read("Resources/00Level/Shared/WinLines.prefab.json"),
-            Jackpot = Read("Resources/00Level/Level01/prefabs/Level01.prefab.json")["components"]["JackPotDate"];
-        /// <summary>A column of the bet or grade table, by ID or level.</summary>
-        static double[] Table(string name, string field) => Read("StreamingAssets/Info/" + name + ".json").AsArray().Select(r => (double)r[field]).ToArray();
-
-        static double Money(string text) => double.Parse(text, NumberStyles.Number, CultureInfo.InvariantCulture);
-        static string N(double value, int digits = 2) => value.ToString("n" + digits, CultureInfo.InvariantCulture);
-        static double Saved(Device d, string key) => (double?)JsonNode.Parse(File.ReadAllText(d.Prefs))[key] ?? 0;
-
-        /// <summary>The symbol on the board at a group and row in a show.</summary>
-        static string At(Dictionary<string, string> show, int group, int row) => show[Cards + "Group" + group + "/Row" + row].Substring(7);
-
-        static IEnumerable<string> Board(Dictionary<string, string> show) =>
-            from g in Enumerable.Range(1, 5) from r in Enumerable.Range(1, 3) select At(show, g, r);
-
-        /// <summary>
-        /// What the board shows pays, in bets: each pay line is read from group 1, a wild extends the
-        /// run, the first other symbol fixes it, and a run of 3 or more of a paying symbol pays its
-        /// value for that count; Level01 multiplies a line holding a wild by the "Xn" it shows.
-        /// </summary>
-        static double LineBets(Dictionary<string, string> show)
-        {
-            int mult = show.TryGetValue("Level01(Clone)/WildBet", out var x) ? int.Parse(x.Substring(1)) : 1;
-            double total = 0;
-            foreach (var line in Lines["components"]["DataSaver_WinLinesOrder"]["lineOrders"].AsArray())
-            {
-                var rows = line["alineList"].AsArray().Select(n => (int)n).ToArray();
-                string type = null;
-                int run = 0;
-                bool wild = false;
-                for (int g = 1; g <= 5; g++)
-                {
-                    string s = At(show, g, rows[g]);
-                    if (s == "Wild") wild = true;
-                    else if (type == null || s == type) type = s;
-                    else break;
-                    run = g;
-                }
-                var prob = Symbols["children"].AsArray().Select(c => c["components"]["ACardProb"]).FirstOrDefault(p => (string)p["cardType"] == type);
-                if (run >= 3 && prob != null && prob["isSpecailCard"] == null)
-                    total += (double)prob["cardValues"][run] * (wild ? mult : 1);
-            }
-            return total;
-        }
+        /// <summary>What Level01's board in a show pays, in bets, a line holding a wild multiplied by the "Xn" it shows.</summary>
+        static double Paid(Dictionary<string, string> show) => LineBets(Board(show, 1), show.TryGetValue("Level01(Clone)/WildBet", out var x) ? int.Parse(x.Substring(1)) : 1);
 
         /// <summary>Goes on through whatever a round brings: big win, more free spins, chest, jackpot.</summary>
-        static string Drive(int times) => string.Concat(Enumerable.Repeat("wait 5\nshow\n" + Collect + Collect + "click UIComForms/FreeSpinComb/CloseButton\n" +
-            "click MiniGameManeger/Bonus_Baoxiang(Clone)/Box1\nclick InGameUIRoot/JackPot/RewardForm/CollectButton\n", times));
+        static string Drive(int times) => Repeat("wait 5\nshow\n" + Onward + "click InGameUIRoot/JackPot/RewardForm/CollectButton\n", times);
 
         [Fact]
         public void J2_a_locked_icon_offers_the_ad_that_opens_its_machine_and_coming_soon_only_says_so()
@@ -95,7 +50,7 @@ namespace Tests
             var run = device.Play("wait 5\nclick " + Icons + "Level01\nwait 0.02\nshow\nwait 5\nshow\nclick " + UI + "LobbyButton\nwait 5\nshow\n");
             Assert.EndsWith("%", run.At(0, "UILoad/ProgressText"));
             Assert.Equal(new[] { "5,000.00", "100", "1", "0.00%" }, new[] { "TotalCredits", "Bet", "CurLevel", "CurExp" }.Select(t => run.At(1, UI + t)));
-            Assert.Equal(15, Board(run.Shows[1]).Count());
+            Assert.Equal(15, Cards(run.Shows[1], 1).Count());
             Assert.Empty(run.Under(1, "LobbyUIRoot"));
             Assert.Equal("5,000.00", run.At(2, "LobbyUIRoot/LobbyUIButton/TotalCredits"));
             Assert.Empty(run.Under(2, "InGameUIRoot"));
@@ -106,11 +61,11 @@ namespace Tests
         {
             using (var device = new Device { Seed = 7 })
             {
-                var run = device.Play(Enter + Spin + "wait 0.5\nshow\nwait 2.5\nshow\nwait 15\nshow\n");
+                var run = device.Play(Enter(1) + Spin + "wait 0.5\nshow\nwait 2.5\nshow\nwait 15\nshow\n");
                 // The reels turn, then stop on the board that is paid.
-                Assert.NotEqual(Board(run.Shows[0]), Board(run.Shows[1]));
-                Assert.Equal(Board(run.Shows[1]), Board(run.Shows[2]));
-                double win = LineBets(run.Shows[1]) * 100;
+                Assert.NotEqual(Cards(run.Shows[0], 1), Cards(run.Shows[1], 1));
+                Assert.Equal(Cards(run.Shows[1], 1), Cards(run.Shows[2], 1));
+                double win = Paid(run.Shows[1]) * 100;
                 Assert.InRange(win, 1, 799);
                 Assert.Equal(N(5000 - 100 + win), run.Last(UI + "TotalCredits"));
                 Assert.Equal(N(win), run.Last(UI + "WinCredits"));
@@ -121,7 +76,7 @@ namespace Tests
             using (var device = new Device())
             {
                 File.WriteAllText(device.Prefs, "{\"float:GameData_TotalCredits\": 50}");
-                var run = device.Play(Enter + Spin + "wait 2\nshow\n");
+                var run = device.Play(Enter(1) + Spin + "wait 2\nshow\n");
                 Assert.NotEmpty(run.Under(0, "UIComForms/Shop/"));
                 Assert.Equal(("50.00", "0.00%", "SPIN"), (run.Last(UI + "TotalCredits"), run.Last(UI + "CurExp"), run.Last(SpinText)));
             }
@@ -132,7 +87,7 @@ namespace Tests
         {
             using var device = new Device();
             string[] clicks = { "DecBet", "AddBet", "AddBet", "AddBet", "DecBet", "MaxBet" };
-            var run = device.Play(Enter + string.Concat(clicks.Select(c => "click " + UI + c + "\nwait 3\nshow\n")));
+            var run = device.Play(Enter(1) + string.Concat(clicks.Select(c => "click " + UI + c + "\nwait 3\nshow\n")));
             double[] bets = Table("BetNum", "betValue");
             int max = (int)Table("GradeInfo", "maxBetID")[1];
             Assert.Equal(3, max);
@@ -146,7 +101,7 @@ namespace Tests
         public void J6_holding_spin_chains_rounds_until_a_second_tap()
         {
             using var device = new Device { Seed = 22 };
-            var run = device.Play(Enter + "hold InGameUIRoot/Spin 1.2\nwait 1\nshow\nwait 9\nshow\n" + Spin + "show\n" + Spin + "show\nwait 30\nshow\nwait 30\nshow\n");
+            var run = device.Play(Enter(1) + "hold InGameUIRoot/Spin 1.2\nwait 1\nshow\nwait 9\nshow\n" + Spin + "show\n" + Spin + "show\nwait 30\nshow\nwait 30\nshow\n");
             Assert.Equal(("AUTO SPIN", "AUTO SPIN: ON", "10.00%"), (run.At(0, SpinText), run.At(0, "InGameUIRoot/Spin/AutoSpinTips"), run.At(0, UI + "CurExp")));
             // Each paid round adds 100 of level 1's 1,000 exp: three rounds ran by themselves.
             Assert.Equal("30.00%", run.At(1, UI + "CurExp"));
@@ -159,15 +114,15 @@ namespace Tests
         public void J7_three_free_spin_symbols_run_the_chosen_free_spins_unpaid_with_more_from_the_comb_form()
         {
             using var device = new Device { Seed = 14 };
-            var run = device.Play(Enter + Spin + "wait 3\nshow\nwait 12\nclick UIComForms/ChooseFreeSpin/Buttons/2\nwait 3\nshow\n" + Drive(60) + "wait 10\nshow\n");
-            Assert.InRange(Board(run.Shows[0]).Count(s => s == "FreeSpin"), 3, 15);
+            var run = device.Play(Enter(1) + Spin + "wait 3\nshow\nwait 12\nclick UIComForms/ChooseFreeSpin/Buttons/2\nwait 3\nshow\n" + Drive(60) + "wait 10\nshow\n");
+            Assert.InRange(Cards(run.Shows[0], 1).Count(s => s == "FreeSpin"), 3, 15);
             // The "2" package of Level01's chooser: 30 free spins.
-            Assert.Equal(("30", "30", "FREE\\nSPIN"), (run.At(1, "InGameUIRoot/Spin/FreeSpinTips/TotalTimes"), run.At(1, "InGameUIRoot/Spin/FreeSpinTips/CurTimes"), run.At(1, SpinText)));
+            Assert.Equal(("30", "30", "FREE\\nSPIN"), (run.At(1, Tips + "TotalTimes"), run.At(1, Tips + "CurTimes"), run.At(1, SpinText)));
             var comb = run.Shows.FindIndex(s => s.ContainsKey("UIComForms/FreeSpinComb/Tips"));
             Assert.Equal("3 FREE GAMES", run.At(comb, "UIComForms/FreeSpinComb/Tips"));
-            Assert.Equal("33", run.At(comb + 1, "InGameUIRoot/Spin/FreeSpinTips/TotalTimes"));
+            Assert.Equal("33", run.At(comb + 1, Tips + "TotalTimes"));
             Assert.Equal(("SPIN", "10.00%"), (run.Last(SpinText), run.Last(UI + "CurExp")));
-            Assert.Null(run.Last("InGameUIRoot/Spin/FreeSpinTips/TotalTimes"));
+            Assert.Null(run.Last(Tips + "TotalTimes"));
             Assert.Equal(101.0, Saved(device, "float:GameData_TotalCostCredits"));
             Assert.Equal(N(4900 + Money(run.Last(UI + "WinCredits"))), run.Last(UI + "TotalCredits"));
         }
@@ -176,8 +131,8 @@ namespace Tests
         public void J8_a_big_win_counts_up_awards_lucky_stars_and_collects_into_the_round()
         {
             using var device = new Device { Seed = 1 };
-            var run = device.Play(Enter + Spin + "wait 3\nshow\nwait 25\nshow\n" + Collect + "show\n" + Collect + "wait 10\nshow\n");
-            double bets = LineBets(run.Shows[0]), win = bets * 100;
+            var run = device.Play(Enter(1) + Spin + "wait 3\nshow\nwait 25\nshow\n" + Collect + "show\n" + Collect + "wait 10\nshow\n");
+            double bets = Paid(run.Shows[0]), win = bets * 100;
             Assert.True(bets >= 20, "seed 1 no longer gives a super win");
             Assert.Equal(N(win), run.At(1, "UIComForms/BigWinAnm/WinCredits"));
             Assert.Equal("COLLECT", run.At(2, "UIComForms/BigWinAnm/CollectButton/Text"));
@@ -193,13 +148,13 @@ namespace Tests
         {
             using var device = new Device { Seed = 35 };
             const string Chest = "MiniGameManeger/Bonus_Baoxiang(Clone)/";
-            var run = device.Play(Enter + Spin + "wait 3\nshow\nwait 10\nshow\nclick " + Chest + "Box2\nwait 1\nshow\nwait 12\nshow\n");
-            Assert.Equal(3, Board(run.Shows[0]).Count(s => s == "Bonus"));
+            var run = device.Play(Enter(1) + Spin + "wait 3\nshow\nwait 10\nshow\nclick " + Chest + "Box2\nwait 1\nshow\nwait 12\nshow\n");
+            Assert.Equal(3, Cards(run.Shows[0], 1).Count(s => s == "Bonus"));
             Assert.Equal(("", "sprite Bonus"), (run.At(1, Chest + "WinText"), run.At(1, "UIWinAnm(Clone)/Bonus")));
             double box = Money(run.At(2, Chest + "WinText"));
             Assert.True(box % 100 == 0 && box >= 800 && box <= 2000, "box " + box);
             Assert.Empty(run.Under(3, Chest));
-            Assert.Equal(N(4900 + LineBets(run.Shows[0]) * 100 + box), run.Last(UI + "TotalCredits"));
+            Assert.Equal(N(4900 + Paid(run.Shows[0]) * 100 + box), run.Last(UI + "TotalCredits"));
             Assert.Equal("SPIN", run.Last(SpinText));
         }
 
@@ -208,15 +163,15 @@ namespace Tests
         {
             using var device = new Device { Seed = 13 };
             const string Jp = "InGameUIRoot/JackPot/";
-            var run = device.Play(Enter + "show\n" + Spin + "wait 3\nshow\nwait 10\nshow\nclick " + Jp + "RewardForm/CollectButton\nwait 10\nshow\nclick " + UI + "AddBet\nwait 3\nshow\n");
+            var run = device.Play(Enter(1) + "show\n" + Spin + "wait 3\nshow\nwait 10\nshow\nclick " + Jp + "RewardForm/CollectButton\nwait 10\nshow\nclick " + UI + "AddBet\nwait 3\nshow\n");
             double minor = (double)Jackpot["minorBet"], major = (double)Jackpot["majorBet"], super = (double)Jackpot["superBet"];
             Assert.Equal(new[] { minor, major, super }.Select(m => N(100 * m, 0)), new[] { "Minor", "Major", "Super" }.Select(j => run.At(0, Jp + j)));
-            Assert.Equal(3, Board(run.Shows[1]).Count(s => s == "Jackpot"));
+            Assert.Equal(3, Cards(run.Shows[1], 1).Count(s => s == "Jackpot"));
             // The bet placed grew the bases by 1, 3 and 5 % of it; the minor paid its total and restarted.
             Assert.Equal(N(1 + 100 * minor, 0), run.At(2, Jp + "RewardForm/Reward"));
             Assert.Equal(new[] { N(100 * minor, 0), N(3 + 100 * major, 0), N(5 + 100 * super, 0) }, new[] { "Minor", "Major", "Super" }.Select(j => run.At(2, Jp + j)));
             Assert.Null(run.At(3, Jp + "RewardForm/Reward"));
-            Assert.Equal(N(4900 + LineBets(run.Shows[1]) * 100 + 1 + 100 * minor), run.At(3, UI + "TotalCredits"));
+            Assert.Equal(N(4900 + Paid(run.Shows[1]) * 100 + 1 + 100 * minor), run.At(3, UI + "TotalCredits"));
             Assert.Equal(new[] { N(200 * minor, 0), N(3 + 200 * major, 0), N(5 + 200 * super, 0) }, new[] { "Minor", "Major", "Super" }.Select(j => run.At(4, Jp + j)));
         }
 
@@ -226,7 +181,7 @@ namespace Tests
             Func<string, bool> red = card => card == "sprite Heart" || card == "sprite Diamond";
             using (var device = new Device { Seed = 29 })
             {
-                var run = device.Play(Enter + Spin + "wait 15\nshow\nclick " + UI + "MegaBet\nwait 1\nshow\nclick " + Lucky + "RedButton\nwait 2\nshow\n" +
+                var run = device.Play(Enter(1) + Spin + "wait 15\nshow\nclick " + UI + "MegaBet\nwait 1\nshow\nclick " + Lucky + "RedButton\nwait 2\nshow\n" +
                     "click " + Lucky + "DiamondButton\nwait 2\nshow\nclick " + Lucky + "TakeWinButton\nwait 3\nshow\n");
                 Assert.Empty(run.Errors);
                 double won = Money(run.At(0, UI + "WinCredits")), credits = Money(run.At(0, UI + "TotalCredits"));
@@ -242,7 +197,7 @@ namespace Tests
             }
             using (var device = new Device { Seed = 7 })
             {
-                var run = device.Play(Enter + "click " + UI + "MegaBet\n" + Spin + "wait 15\nclick " + UI + "MegaBet\nwait 1\nclick " + Lucky + "RedButton\nwait 1.5\nshow\nwait 3\nshow\n");
+                var run = device.Play(Enter(1) + "click " + UI + "MegaBet\n" + Spin + "wait 15\nclick " + UI + "MegaBet\nwait 1\nclick " + Lucky + "RedButton\nwait 1.5\nshow\nwait 3\nshow\n");
                 Assert.Equal(new[] { "! no active object " + UI + "MegaBet" }, run.Errors);
                 Assert.False(red(run.At(0, Lucky + "Poker2")), "seed 7: the first card is no longer black");
                 Assert.Equal("TAKE WINNINGS:0", run.At(0, Lucky + "WinCredits"));
@@ -256,7 +211,7 @@ namespace Tests
         {
             using var device = new Device { Seed = 12 };
             string round = Spin + "wait 15\n" + Collect + Collect + "wait 2\n";
-            var run = device.Play(Enter + "click " + UI + "MaxBet\n" + round + round + round + Spin + "wait 8\nshow\n" +
+            var run = device.Play(Enter(1) + "click " + UI + "MaxBet\n" + round + round + round + Spin + "wait 8\nshow\n" +
                 "click UIComForms/LevelUpForm/UnLockLevelForm/GoMachineButton\nwait 5\nshow\n");
             Assert.DoesNotContain(run.Errors, e => !e.EndsWith("BigWinAnm/CollectButton"));
             // Four bets of 300 pass level 1's 1,000 exp; 200 carry into level 2's 2,000.
@@ -274,14 +229,13 @@ namespace Tests
         {
             using var device = new Device();
             var run = device.Play("wait 5\nclick LobbyUIRoot/LobbyUIButton/MenuButton\nwait 1\ntoggle " + Lobby + "SoundToggle\nclick " + Lobby + "CloseButton\n" +
-                ToLevel + "click " + UI + "MenuButton\nwait 1\ntoggle " + Menu + "MusicToggle\nclick " + Menu + "PayTableButton\nwait 1\nshow\n" +
+                ToLevel(1) + "click " + UI + "MenuButton\nwait 1\ntoggle " + Menu + "MusicToggle\nclick " + Menu + "PayTableButton\nwait 1\nshow\n" +
                 "click UIComForms/PayTable/CloseButton\nclick " + UI + "MenuButton\nwait 1\nclick " + Menu + "BuyCreditsButton\nwait 1\nshow\n");
             Assert.Empty(run.Errors);
             const string Row = "UIComForms/PayTable/Table/APayTable(Clone)/";
-            var rows = run.Output.Split("--- show\n")[1].Split('\n').Where(l => l.StartsWith(Row)).Select(l => l.Substring(Row.Length)).ToArray();
-            var probs = Symbols["children"].AsArray().Select(c => c["components"]["ACardProb"]).ToList();
-            Assert.Equal(probs.Select(p => "Symbol: sprite " + p["cardType"]).Append("Symbol: sprite Jackpot"), rows.Where(r => r.StartsWith("Symbol")));
-            var values = probs[0]["cardValues"].AsArray().Select(v => (double)v).ToArray();
+            var rows = Listed(run, 0, Row);
+            Assert.Equal(Probs.Select(p => "Symbol: sprite " + p["cardType"]).Append("Symbol: sprite Jackpot"), rows.Where(r => r.StartsWith("Symbol")));
+            var values = Probs[0]["cardValues"].AsArray().Select(v => (double)v).ToArray();
             Assert.Equal("Info: \\n" + string.Concat(Enumerable.Range(3, 3).Select(i => i + "X = " + N(values[i]) + " BET\\n")), rows[1]);
             Assert.Equal("Info: \\n3X = 8 FREE SPINS\\n4X = 10 FREE SPINS\\n5X = 15 FREE SPINS\\n", rows[19]);
             Assert.NotEmpty(run.Under(1, "UIComForms/Shop/"));
@@ -289,7 +243,7 @@ namespace Tests
 
             // After a restart both menus start from the saved switches, so toggling turns them back on.
             device.Play("wait 5\nclick LobbyUIRoot/LobbyUIButton/MenuButton\nwait 1\ntoggle " + Lobby + "SoundToggle\nclick " + Lobby + "CloseButton\n" +
-                ToLevel + "click " + UI + "MenuButton\nwait 1\ntoggle " + Menu + "MusicToggle\n");
+                ToLevel(1) + "click " + UI + "MenuButton\nwait 1\ntoggle " + Menu + "MusicToggle\n");
             Assert.Equal((0.0, 0.0), (Saved(device, "int:IsSoundOff"), Saved(device, "int:IsMusicOff")));
         }
 
@@ -297,9 +251,9 @@ namespace Tests
         public void J14_each_spin_the_odds_control_weighs_win_against_cost_for_the_level_target()
         {
             using var device = new Device { Seed = 1 };
-            var run = device.Play(Enter + Spin + "wait 3\nshow\nwait 25\n" + Collect + Collect + "wait 10\n" + Spin + "wait 5\n");
+            var run = device.Play(Enter(1) + Spin + "wait 3\nshow\nwait 25\n" + Collect + Collect + "wait 10\n" + Spin + "wait 5\n");
             var steps = Regex.Matches(run.Log, @"cost__(\S+)\s+total__(\S+)\s+rate__(\S+)").Select(m => (cost: double.Parse(m.Groups[1].Value), win: double.Parse(m.Groups[2].Value))).ToArray();
-            double won = LineBets(run.Shows[0]) * 100;
+            double won = Paid(run.Shows[0]) * 100;
             // Twice at the level's start, then once per spin with its bet already charged (both totals start at 1).
             Assert.Equal(new[] { (1.0, 1.0), (1, 1), (101, 1), (201, 1 + won) }, steps);
             // Level 1 aims at 2: below it each normal symbol's chance drops to the 0.6 floor (0.9 per symbol), above it

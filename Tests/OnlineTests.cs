@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using System.Text.Json.Nodes;
 using Xunit;
+using static Tests.Machines;
 
 namespace Tests
 {
@@ -14,9 +15,8 @@ namespace Tests
 
         static string Uid(Device d) => Assert.Single(Db(d)["users"].AsObject()).Key;
 
-        /// <summary>The mail titles listed in the n-th show (rows share one name, so read the output).</summary>
-        static string[] Titles(Run run, int show) => run.Output.Split("--- show\n")[show + 1].Split('\n')
-            .Where(l => l.StartsWith(Mail + "List/Mail(Clone)/title: ")).Select(l => l.Split(": ")[1]).ToArray();
+        /// <summary>The mail titles listed in the n-th show.</summary>
+        static string[] Titles(Run run, int show) => Listed(run, show, Mail + "List/Mail(Clone)/title: ");
 
         [Fact]
         public void J39_lobby_signs_in_with_the_device_and_posts_the_user_and_mail_folder()
@@ -63,7 +63,7 @@ namespace Tests
         {
             using var device = new Device();
             const string Chat = "InGameUIRoot/ChartUI/", Type = "type " + Chat + "Input ", Send = "click " + Chat + "SendButton\nwait 1\n";
-            var run = device.Play("wait 5\nclick LobbyUIRoot/LevelIcons/Level01\nwait 5\nclick InGameUIRoot/ChartButton\nwait 1\n" + Type + "hi\n" + Send
+            var run = device.Play(Enter(1) + "click InGameUIRoot/ChartButton\nwait 1\n" + Type + "hi\n" + Send
                 + "show\nsleep\n" + Type + new string('x', 300) + "\n" + Send + "show\n" + Type + "hello\n" + Send + Type + "again\n" + Send + "show\n"
                 + "click " + Chat + "CloseButton\nwait 1\nshow\nclick InGameUIRoot/ChartButton\nwait 1\nshow\n");
             // Sends are refused for 10 s after the panel opens and after a post; 300 characters are too many.

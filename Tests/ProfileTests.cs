@@ -1,9 +1,8 @@
-using System.Globalization;
 using System.IO;
 using System.Linq;
-using System.Text.Json.Nodes;
 using UnityEngine;
 using Xunit;
+using static Tests.Machines;
 
 namespace Tests
 {
@@ -12,10 +11,6 @@ namespace Tests
     {
         const string Credits = "LobbyUIRoot/LobbyUIButton/TotalCredits", Info = "UIComForms/UIUserInfoForm/";
         const string Rate = "UIComForms/RateUsForm/", Collect = "UIComForms/CollectSysForm/";
-
-        static float Money(string text) => float.Parse(text, NumberStyles.Number, CultureInfo.InvariantCulture);
-        static JsonObject Prefs(Device d) => JsonNode.Parse(File.ReadAllText(d.Prefs)).AsObject();
-        static void Save(Device d, JsonObject prefs) => File.WriteAllText(d.Prefs, prefs.ToJsonString());
 
         [Fact]
         public void J30_vip_view_shows_level_exp_still_needed_and_each_levels_benefits()
@@ -100,15 +95,16 @@ namespace Tests
         public void J33_collection_counts_saved_loot_and_a_full_theme_pays_its_loot_reward_and_resets()
         {
             using var device = new Device();
-            var prefs = new JsonObject();
-            for (int i = 1; i <= 9; i++)
+            Save(device, prefs =>
             {
-                prefs["float:LOOTLevel01Index" + i] = i == 4 ? 100 : 50; // the bets the loot dropped on
-                prefs["int:LOOTNUMLevel01Index" + i] = i == 4 ? 2 : 1;
-            }
-            prefs["float:LOOTLevel02Index3"] = 100;
-            prefs["int:LOOTNUMLevel02Index3"] = 2;
-            Save(device, prefs);
+                for (int i = 1; i <= 9; i++)
+                {
+                    prefs["float:LOOTLevel01Index" + i] = i == 4 ? 100 : 50; // the bets the loot dropped on
+                    prefs["int:LOOTNUMLevel01Index" + i] = i == 4 ? 2 : 1;
+                }
+                prefs["float:LOOTLevel02Index3"] = 100;
+                prefs["int:LOOTNUMLevel02Index3"] = 2;
+            });
             var run = device.Play($"wait 5\nclick LobbyUIRoot/LobbyUIButton/CollectSysButton\nwait 1\nshow\nclick {Collect}Themes/Level02/CollectButton\nwait 3\nshow\n"
                 + $"click {Collect}Themes/Level01/CollectButton\nwait 3\nshow\nclick {Collect}LootRewardForm/CollectButton\nwait 1\nshow\n");
             for (int i = 1; i <= 9; i++)
@@ -121,9 +117,9 @@ namespace Tests
             // An incomplete theme pays nothing; the full one pays 2-5x the sum of its values (500).
             Assert.Equal(5000, Money(run.At(1, Credits)));
             Assert.Empty(run.Under(1, Collect + "LootRewardForm/"));
-            float coins = Money(run.At(2, Credits)) - 5000;
+            double coins = Money(run.At(2, Credits)) - 5000;
             Assert.InRange(coins, 1000, 2500);
-            Assert.Equal("Credits:" + coins.ToString("n0", CultureInfo.InvariantCulture), run.At(2, Collect + "LootRewardForm/Credits"));
+            Assert.Equal("Credits:" + N(coins, 0), run.At(2, Collect + "LootRewardForm/Credits"));
             Assert.InRange(int.Parse(run.At(2, Collect + "LootRewardForm/Diamonds").Substring(9)), 0, 50);
             Assert.Equal("2", run.At(2, $"{Collect}Themes/Level02/Chip3/Num"));
             Assert.Empty(run.Under(3, Collect + "LootRewardForm/"));
@@ -133,8 +129,7 @@ namespace Tests
         public void J33_a_round_in_a_machine_drops_loot_that_the_levels_loots_button_shows_counted()
         {
             using var device = new Device { Seed = 30 };
-            var run = device.Play("wait 5\nclick LobbyUIRoot/LevelIcons/Level01\nwait 5\nclick InGameUIRoot/Spin\nwait 6\n"
-                + "click InGameUIRoot/LevelUIButtons/LootsButton\nwait 1\nshow\n");
+            var run = device.Play(Enter(1) + Spin + "wait 6\nclick " + UI + "LootsButton\nwait 1\nshow\n");
             // On this seed the round's loot roll (lootProbty 0.2) hits: one chip 1-9, worth the bet of 100.
             int chip = Assert.Single(Enumerable.Range(1, 9), i => run.Last($"{Collect}Themes/Level01/Chip{i}/Num") != "0");
             Assert.Equal("1", run.Last($"{Collect}Themes/Level01/Chip{chip}/Num"));
@@ -145,7 +140,7 @@ namespace Tests
         public void J34_lucky_star_totals_show_and_coming_soon_opens_and_closes()
         {
             using var device = new Device();
-            Save(device, new JsonObject { ["int:LuckyStarData_LuckyStarNum"] = 12, ["float:LuckyStarData_LuckyPoint"] = 1234.25 });
+            Save(device, p => { p["int:LuckyStarData_LuckyStarNum"] = 12; p["float:LuckyStarData_LuckyPoint"] = 1234.25; });
             var run = device.Play("wait 5\nshow\nclick LobbyUIRoot/LobbyUIButton/ComingSoonButton\nwait 1\nshow\nclick UIComingSoon/CloseButton\nwait 1\nshow\n");
             Assert.Equal("12", run.At(0, "LobbyUIRoot/LobbyUIButton/LuckyStarUI/LuckyStarNum"));
             Assert.Equal("1,234", run.At(0, "LobbyUIRoot/LobbyUIButton/LuckyStarUI/LuckyPoint"));

@@ -1,8 +1,8 @@
 using System.IO;
 using System.Linq;
-using System.Text.Json.Nodes;
 using System.Text.RegularExpressions;
 using Xunit;
+using static Tests.Machines;
 
 namespace Tests
 {
@@ -10,10 +10,7 @@ namespace Tests
     public class ShopTests
     {
         const string Lobby = "LobbyUIRoot/LobbyUIButton/", Shop = "UIComForms/Shop/Items/", Result = "UIComForms/BuyResultForm/",
-            Piggy = "UIComForms/UIPiggyBank/", Start = "wait 5\n", Level = "InGameUIRoot/LevelUIButtons/";
-
-        /// <summary>A value in the device's save (written when the game ends).</summary>
-        static double Saved(Device d, string key) => (double?)JsonNode.Parse(File.ReadAllText(d.Prefs))[key] ?? 0;
+            Piggy = "UIComForms/UIPiggyBank/", Start = "wait 5\n";
 
         [Fact]
         public void J35_the_shop_lists_the_store_products_and_only_a_paid_buy_pays()
@@ -24,8 +21,8 @@ namespace Tests
                     "click " + Result + "OkButton\nclick UIComForms/Shop/CloseButton\nwait 1\nshow\nclick " + Lobby + "TotalCredits\nwait 1\nshow\n" +
                     "click UIComForms/Shop/CloseButton\nwait 1\nclick " + Lobby + "MenuButton\nwait 1\nclick UIComForms/LobbyMainMenu/BuyCreditsButton\nwait 1\nshow\n" +
                     // In a machine: its buy button and its credit counter (the in-game menu's buy is J13's, no credits J4's).
-                    "click UIComForms/Shop/CloseButton\nclick LobbyUIRoot/LevelIcons/Level01\nwait 5\nclick " + Level + "BuyCreditsButton\nwait 1\nshow\n" +
-                    "click UIComForms/Shop/CloseButton\nwait 1\nclick " + Level + "TotalCredits\nwait 1\nshow\n");
+                    "click UIComForms/Shop/CloseButton\n" + ToLevel(1) + "click " + UI + "BuyCreditsButton\nwait 1\nshow\n" +
+                    "click UIComForms/Shop/CloseButton\nwait 1\nclick " + UI + "TotalCredits\nwait 1\nshow\n");
                 Assert.Empty(run.Errors);
                 string[] products = { "dollor1p99", "dollor2p99", "dollor4p99", "dollor9p99", "dollor19p99_12m", "dollor49p99" };
                 foreach (int show in new[] { 0, 3, 4, 5, 6 })
@@ -100,9 +97,9 @@ namespace Tests
             Assert.Empty(run.Under(1, "UIComForms/VedioAdForm"));
             var tips = Regex.Match(run.Last("UIComForms/UIAdBonusForm/Tips"), @"^1,000\\n\+([\d,]+) BONUS\\nCREDITS$");
             Assert.True(tips.Success);
-            float bonus = float.Parse(tips.Groups[1].Value.Replace(",", ""));
-            Assert.Contains(bonus, new float[] { 500, 5000, 50000, 500000, 10000000 });
-            Assert.Equal((5000 + 1000 + bonus).ToString("n2"), run.Last(Lobby + "TotalCredits"));
+            double bonus = Money(tips.Groups[1].Value);
+            Assert.Contains(bonus, new double[] { 500, 5000, 50000, 500000, 10000000 });
+            Assert.Equal(N(5000 + 1000 + bonus), run.Last(Lobby + "TotalCredits"));
             Assert.Equal(50, Saved(device, "float:LuckyStarData_LuckyPoint"));
         }
     }
