@@ -84,7 +84,6 @@ namespace UnityEngine
         static readonly List<Object> destroyQueue = new List<Object>();
         static int pendingScene = -1;
         static AsyncOperation pendingOp;
-        static readonly List<AsyncOperation> loadingOps = new List<AsyncOperation>();
 
         sealed class Timer { public MonoBehaviour owner; public string method; public float due, rate; }
         sealed class Routine
@@ -259,9 +258,7 @@ namespace UnityEngine
         public static void RequestScene(int index, AsyncOperation op)
         {
             pendingScene = index;
-            if (pendingOp != null && pendingOp != op) loadingOps.Remove(pendingOp);
             pendingOp = op;
-            if (op != null && !loadingOps.Contains(op)) loadingOps.Add(op);
         }
 
         static void EndOfFrame()
@@ -282,7 +279,7 @@ namespace UnityEngine
                     int index = pendingScene;
                     pendingScene = -1; pendingOp = null;
                     LoadScene(index);
-                    if (op != null) { op.prog = 1f; op.isDone = true; loadingOps.Remove(op); }
+                    if (op != null) { op.prog = 1f; op.isDone = true; }
                 }
             }
             PlayerPrefs.Flush();

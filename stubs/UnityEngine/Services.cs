@@ -28,17 +28,14 @@ namespace UnityEngine
         static JsonObject store;
         static bool dirty;
 
-        static JsonObject Store
+        static JsonObject Store => store ?? (store = SettingFile("PLAYER_PREFS_FILE"));
+
+        /// <summary>The JSON object in the file a setting names; empty when there is none.</summary>
+        internal static JsonObject SettingFile(string variable)
         {
-            get
-            {
-                if (store != null) return store;
-                var file = Environment.GetEnvironmentVariable("PLAYER_PREFS_FILE");
-                if (!string.IsNullOrEmpty(file) && File.Exists(file) && new FileInfo(file).Length > 0)
-                    store = JsonNode.Parse(File.ReadAllText(file)).AsObject();
-                else store = new JsonObject();
-                return store;
-            }
+            var file = Environment.GetEnvironmentVariable(variable);
+            return !string.IsNullOrEmpty(file) && File.Exists(file) && new FileInfo(file).Length > 0
+                ? JsonNode.Parse(File.ReadAllText(file)).AsObject() : new JsonObject();
         }
 
         /// <summary>Writes the prefs file when something changed (once a frame, and at quit).</summary>
@@ -123,23 +120,13 @@ namespace UnityEngine
         static JsonObject values;
         static bool fired;
 
-        static JsonObject Values
-        {
-            get
-            {
-                if (values != null) return values;
-                var file = Environment.GetEnvironmentVariable("REMOTE_SETTINGS_FILE");
-                values = !string.IsNullOrEmpty(file) && File.Exists(file) ? JsonNode.Parse(File.ReadAllText(file)).AsObject() : new JsonObject();
-                return values;
-            }
-        }
+        static JsonObject Values => values ?? (values = PlayerPrefs.SettingFile("REMOTE_SETTINGS_FILE"));
 
         /// <summary>Once the game listens, the values arrive on the next frame, once.</summary>
         internal static void FireOnce()
         {
             if (fired || Updated == null) return;
             fired = true;
-            Values.ToString();
             Updated();
         }
 
