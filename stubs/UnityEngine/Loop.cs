@@ -110,8 +110,9 @@ namespace UnityEngine
             time += Time.deltaTime;
             RemoteSettings.FireOnce();
             StartPending();
-            foreach (var b in Running()) Messages.Send(b, "FixedUpdate");
-            foreach (var b in Running()) if (b.onEnabled) Messages.Send(b, "Update");
+            var running = Running();
+            foreach (var b in running) if (b.onEnabled) Messages.Send(b, "FixedUpdate");
+            foreach (var b in running) if (b.onEnabled) Messages.Send(b, "Update");
             PumpTimers();
             PumpRoutines();
             Messages.Call(() => Frame?.Invoke());
