@@ -13,8 +13,8 @@ namespace Player
     {
         public static int Main(string[] args)
         {
-            System.Globalization.CultureInfo.DefaultThreadCurrentCulture = System.Globalization.CultureInfo.InvariantCulture;
-            System.Globalization.CultureInfo.CurrentCulture = System.Globalization.CultureInfo.InvariantCulture;
+            CultureInfo.DefaultThreadCurrentCulture = CultureInfo.InvariantCulture;
+            CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
             Host.Boot(args.Length > 0 ? args[0] : Path.Combine(Directory.GetCurrentDirectory(), "Assets"));
             string line;
             while ((line = Console.In.ReadLine()) != null)

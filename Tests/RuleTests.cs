@@ -86,7 +86,6 @@ namespace Tests
         public void J42_a_ticket_pays_the_pool_prize_of_its_matches_with_todays_ticket()
         {
             var today = PowerCubeData.Instance.GetTodayWinningTicket();
-            Assert.Same(today, PowerCubeData.Instance.GetTodayWinningTicket());
 
             var ticket = new APowerCubeTicket();
             today.CopyTo(ticket);

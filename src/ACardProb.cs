@@ -10,7 +10,7 @@ public class ACardProb : MonoBehaviour
     {
         Type00,//无
         Type01, Type02, Type03, Type04, Type05, Type06,
-        Type07, Type08, Type09, Type10, Type11, Type12,
+        Type07, Type08,
         Normal,
         Wild,
         FreeSpin,

@@ -1,4 +1,3 @@
-using System.Collections;
 using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;
@@ -10,19 +9,8 @@ public class AnmImgFillAmount : MonoBehaviour
 {
     public void PlayAnm(float endValue, float time = 0.5f, float delay = 0)
     {
-        if (delay > 0 && gameObject.activeInHierarchy)
-        {
-            StartCoroutine(DelayPlay(endValue, time, delay));
-            return;
-        }
         Image img = GetComponent<Image>();
         img.DOKill();
         img.DOFillAmount(endValue, time);
-    }
-
-    IEnumerator DelayPlay(float endValue, float time, float delay)
-    {
-        yield return new WaitForSeconds(delay);
-        PlayAnm(endValue, time);
     }
 }

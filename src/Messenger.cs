@@ -50,7 +50,6 @@ public static class Messenger
 
     public static void RemoveListener(string eventType, Callback handler) { Remove(eventType, handler); }
     public static void RemoveListener<T>(string eventType, Callback<T> handler) { Remove(eventType, handler); }
-    public static void RemoveListener<T, U>(string eventType, Callback<T, U> handler) { Remove(eventType, handler); }
 
     public static void Broadcast(string eventType)
     {

@@ -12,13 +12,12 @@
 //   derived from the e-mail address, so it is the same in every run.
 // - Every returned Task is already completed (failures are faulted tasks), so a ContinueWith made
 //   in game code runs on the game's own frame scheduler. No threads are started.
-// - Events are kept in the database by path, so a change made through one reference reaches
-//   handlers added on any other reference to the same path. They are raised synchronously on the
-//   caller's thread: ChildAdded for every existing child when a handler is added and for each new
-//   child later, ChildChanged/ChildRemoved for direct children, ValueChanged when added and on any
-//   change at or below the path (only when the value really changed). Events are queued and run one
-//   after another, so a handler that writes does not nest events; an exception a handler throws is
-//   written to standard error and the others still run. ChildMoved never fires (no ordered queries).
+// - ChildAdded handlers are kept in the database by path, so a child written through one reference
+//   reaches handlers added on any other reference to the same path. They are called synchronously on
+//   the caller's thread: for every existing child when a handler is added and for each new child
+//   later. Calls are queued and run one after another, so a handler that writes does not nest them;
+//   an exception a handler throws is written to standard error and the others still run. The game
+//   listens for nothing else: the other events are declared only and never fire.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -36,7 +35,6 @@ namespace Firebase
     public sealed class FirebaseApp
     {
         static FirebaseApp instance;
-        internal readonly Dictionary<string, string> settings = new Dictionary<string, string>();
 
         FirebaseApp() { }
 
@@ -159,13 +157,13 @@ namespace Firebase
 
 namespace Firebase.Unity.Editor
 {
-    /// <summary>Only records the settings; nothing connects anywhere.</summary>
+    /// <summary>The settings are ignored; nothing connects anywhere.</summary>
     public static class FirebaseEditorExtensions
     {
-        public static void SetEditorDatabaseUrl(this FirebaseApp app, string databaseUrl) => app.settings["DatabaseUrl"] = databaseUrl;
-        public static void SetEditorP12FileName(this FirebaseApp app, string p12Filename) => app.settings["P12FileName"] = p12Filename;
-        public static void SetEditorServiceAccountEmail(this FirebaseApp app, string email) => app.settings["ServiceAccountEmail"] = email;
-        public static void SetEditorP12Password(this FirebaseApp app, string password) => app.settings["P12Password"] = password;
+        public static void SetEditorDatabaseUrl(this FirebaseApp app, string databaseUrl) { }
+        public static void SetEditorP12FileName(this FirebaseApp app, string p12Filename) { }
+        public static void SetEditorServiceAccountEmail(this FirebaseApp app, string email) { }
+        public static void SetEditorP12Password(this FirebaseApp app, string password) { }
     }
 }
 
@@ -235,8 +233,7 @@ namespace Firebase.Database
 
     public sealed class ValueChangedEventArgs : EventArgs
     {
-        internal ValueChangedEventArgs(DataSnapshot snapshot) { Snapshot = snapshot; }
-        internal DataSnapshot Snapshot { get; }
+        ValueChangedEventArgs() { }
     }
 
     public sealed class ChildChangedEventArgs : EventArgs
@@ -244,8 +241,6 @@ namespace Firebase.Database
         internal ChildChangedEventArgs(DataSnapshot snapshot) { Snapshot = snapshot; }
         public DataSnapshot Snapshot { get; }
     }
-
-    internal enum EventKind { Value, Added, Changed, Removed, Moved }
 
     public class Query
     {
@@ -258,35 +253,15 @@ namespace Firebase.Database
             this.path = path;
         }
 
-        public event EventHandler<ValueChangedEventArgs> ValueChanged
-        {
-            add => db.Listen(this, EventKind.Value, value);
-            remove => db.Unlisten(path, EventKind.Value, value);
-        }
+        public event EventHandler<ValueChangedEventArgs> ValueChanged { add { } remove { } }
 
-        public event EventHandler<ChildChangedEventArgs> ChildAdded
-        {
-            add => db.Listen(this, EventKind.Added, value);
-            remove => db.Unlisten(path, EventKind.Added, value);
-        }
+        public event EventHandler<ChildChangedEventArgs> ChildAdded { add => db.Listen(this, value); remove { } }
 
-        public event EventHandler<ChildChangedEventArgs> ChildChanged
-        {
-            add => db.Listen(this, EventKind.Changed, value);
-            remove => db.Unlisten(path, EventKind.Changed, value);
-        }
+        public event EventHandler<ChildChangedEventArgs> ChildChanged { add { } remove { } }
 
-        public event EventHandler<ChildChangedEventArgs> ChildRemoved
-        {
-            add => db.Listen(this, EventKind.Removed, value);
-            remove => db.Unlisten(path, EventKind.Removed, value);
-        }
+        public event EventHandler<ChildChangedEventArgs> ChildRemoved { add { } remove { } }
 
-        public event EventHandler<ChildChangedEventArgs> ChildMoved
-        {
-            add => db.Listen(this, EventKind.Moved, value);
-            remove => db.Unlisten(path, EventKind.Moved, value);
-        }
+        public event EventHandler<ChildChangedEventArgs> ChildMoved { add { } remove { } }
 
         public Task<DataSnapshot> GetValueAsync() => Task.FromResult(new DataSnapshot(LocalStore.Json(LocalStore.Get(path))));
     }
@@ -318,7 +293,7 @@ namespace Firebase.Database
     public sealed class FirebaseDatabase
     {
         static FirebaseDatabase instance;
-        readonly Dictionary<(string, EventKind), List<(Query sender, Delegate handler)>> listeners = new Dictionary<(string, EventKind), List<(Query, Delegate)>>();
+        readonly Dictionary<string, List<(Query sender, EventHandler<ChildChangedEventArgs> handler)>> listeners = new Dictionary<string, List<(Query, EventHandler<ChildChangedEventArgs>)>>();
         readonly Queue<Action> pending = new Queue<Action>();
         bool draining;
 
@@ -328,40 +303,27 @@ namespace Firebase.Database
 
         public DatabaseReference RootReference => new DatabaseReference(this, "");
 
-        internal void Listen(Query sender, EventKind kind, Delegate handler)
+        internal void Listen(Query sender, EventHandler<ChildChangedEventArgs> handler)
         {
             if (handler == null) return;
-            var key = (sender.path, kind);
-            if (!listeners.TryGetValue(key, out var list)) listeners[key] = list = new List<(Query, Delegate)>();
+            if (!listeners.TryGetValue(sender.path, out var list)) listeners[sender.path] = list = new List<(Query, EventHandler<ChildChangedEventArgs>)>();
             list.Add((sender, handler));
-            var one = new[] { (sender, handler) };
-            var node = LocalStore.Get(sender.path);
-            if (kind == EventKind.Value) Enqueue(one, new ValueChangedEventArgs(new DataSnapshot(LocalStore.Json(node))));
-            if (kind == EventKind.Added)
-                foreach (var c in LocalStore.Children(node)) Enqueue(one, new ChildChangedEventArgs(new DataSnapshot(c.Value)));
+            Enqueue(new[] { (sender, handler) }, LocalStore.Children(LocalStore.Get(sender.path)).Select(c => c.Value));
             Drain();
-        }
-
-        internal void Unlisten(string path, EventKind kind, Delegate handler)
-        {
-            if (handler == null || !listeners.TryGetValue((path, kind), out var list)) return;
-            var i = list.FindLastIndex(x => x.handler.Equals(handler));
-            if (i >= 0) list.RemoveAt(i);
         }
 
         static bool Related(string a, string b)
             => a == b || a.Length == 0 || b.Length == 0 || a.StartsWith(b + "/", StringComparison.Ordinal) || b.StartsWith(a + "/", StringComparison.Ordinal);
 
-        /// <summary>Sets (or with null removes) the value at a path, saves, and raises the events it causes.</summary>
+        /// <summary>Sets (or with null removes) the value at a path, saves, and calls the handlers of the children it adds.</summary>
         internal Task Write(string path, Func<JsonNode> makeValue)
         {
-            JsonNode value;
             List<string> watched;
             Dictionary<string, JsonNode> before;
             try
             {
-                value = LocalStore.Normalize(makeValue());
-                watched = listeners.Where(kv => kv.Value.Count > 0).Select(kv => kv.Key.Item1).Distinct().Where(p => Related(p, path)).ToList();
+                var value = LocalStore.Normalize(makeValue());
+                watched = listeners.Keys.Where(p => Related(p, path)).ToList();
                 before = watched.ToDictionary(p => p, p => LocalStore.Get(p)?.DeepClone());
                 LocalStore.root = LocalStore.SetAt(LocalStore.root, LocalStore.Segments(path), 0, value);
                 LocalStore.Save();
@@ -369,38 +331,18 @@ namespace Firebase.Database
             catch (Exception e) { return Task.FromException(e); }
             foreach (var p in watched)
             {
-                var now = LocalStore.Get(p);
-                var oldKids = LocalStore.Children(before[p]);
-                var newKids = LocalStore.Children(now);
-                var oldJson = oldKids.ToDictionary(kv => kv.Key, kv => kv.Value);
-                var newKeys = new HashSet<string>(newKids.Select(kv => kv.Key));
-                foreach (var kv in oldKids.Where(kv => !newKeys.Contains(kv.Key)))
-                    Raise(p, EventKind.Removed, new ChildChangedEventArgs(new DataSnapshot(kv.Value)));
-                foreach (var kv in newKids.Where(kv => !oldJson.ContainsKey(kv.Key)))
-                    Raise(p, EventKind.Added, new ChildChangedEventArgs(new DataSnapshot(kv.Value)));
-                foreach (var kv in newKids.Where(kv => oldJson.TryGetValue(kv.Key, out var old) && old != kv.Value))
-                    Raise(p, EventKind.Changed, new ChildChangedEventArgs(new DataSnapshot(kv.Value)));
-                var json = LocalStore.Json(now);
-                if (json != LocalStore.Json(before[p]))
-                    Raise(p, EventKind.Value, new ValueChangedEventArgs(new DataSnapshot(json)));
+                var oldKeys = new HashSet<string>(LocalStore.Children(before[p]).Select(kv => kv.Key));
+                Enqueue(listeners[p].ToArray(), LocalStore.Children(LocalStore.Get(p)).Where(kv => !oldKeys.Contains(kv.Key)).Select(kv => kv.Value));
             }
             Drain();
             return Task.CompletedTask;
         }
 
-        void Raise(string path, EventKind kind, EventArgs args)
+        void Enqueue(IEnumerable<(Query sender, EventHandler<ChildChangedEventArgs> handler)> targets, IEnumerable<string> children)
         {
-            if (listeners.TryGetValue((path, kind), out var list)) Enqueue(list.ToArray(), args);
-        }
-
-        void Enqueue(IEnumerable<(Query sender, Delegate handler)> targets, EventArgs args)
-        {
-            foreach (var (sender, handler) in targets)
-                pending.Enqueue(() =>
-                {
-                    if (handler is EventHandler<ValueChangedEventArgs> v) v(sender, (ValueChangedEventArgs)args);
-                    else ((EventHandler<ChildChangedEventArgs>)handler)(sender, (ChildChangedEventArgs)args);
-                });
+            foreach (var json in children.ToList())
+                foreach (var (sender, handler) in targets)
+                    pending.Enqueue(() => handler(sender, new ChildChangedEventArgs(new DataSnapshot(json))));
         }
 
         void Drain()

@@ -61,10 +61,7 @@ namespace UnityEngine
         public void GetSpectrumData(float[] samples, int channel, FFTWindow window) { Array.Clear(samples, 0, samples.Length); }
     }
 
-    public class Animator : Behaviour
-    {
-        public void ResetTrigger(string name) { }
-    }
+    public class Animator : Behaviour { }
 
     public class ScriptableObject : Object { }
 

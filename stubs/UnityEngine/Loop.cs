@@ -88,8 +88,7 @@ namespace UnityEngine
         sealed class Timer { public MonoBehaviour owner; public string method; public float due, rate; }
         sealed class Routine
         {
-            public MonoBehaviour owner; public string name; public Coroutine handle;
-            public readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
+            public MonoBehaviour owner; public string name; public IEnumerator body;
             public int readyFrame; public float until; public Func<bool> waiting;
         }
         static readonly List<Timer> timers = new List<Timer>();
@@ -280,7 +279,7 @@ namespace UnityEngine
                     int index = pendingScene;
                     pendingScene = -1; pendingOp = null;
                     LoadScene(index);
-                    if (op != null) { op.prog = 1f; op.isDone = true; }
+                    if (op != null) op.prog = 1f;
                 }
             }
             PlayerPrefs.Flush();
@@ -336,20 +335,15 @@ namespace UnityEngine
                 Debug.LogError("Coroutine couldn't be started because the game object '" + owner.name + "' is inactive!");
                 return null;
             }
-            var r = new Routine { owner = owner, name = name, handle = new Coroutine() };
-            r.stack.Push(routine);
+            var r = new Routine { owner = owner, name = name, body = routine };
             routines.Add(r);
             Advance(r);
-            return r.handle;
+            return new Coroutine();
         }
 
         public static void StopRoutines(MonoBehaviour owner, string name)
         {
-            foreach (var r in routines.Where(r => r.owner == owner && r.name == name).ToList())
-            {
-                routines.Remove(r);
-                r.handle.done = true;
-            }
+            routines.RemoveAll(r => r.owner == owner && r.name == name);
         }
 
         static void PumpRoutines()
@@ -367,36 +361,17 @@ namespace UnityEngine
         static void Advance(Routine r)
         {
             r.waiting = null; r.until = 0; r.readyFrame = 0;
-            while (routines.Contains(r))
+            bool more;
+            try { more = r.body.MoveNext(); }
+            catch (Exception e) { Debug.LogException(e); routines.Remove(r); return; }
+            if (!routines.Contains(r)) return;
+            if (!more) { routines.Remove(r); return; }
+            r.readyFrame = frame + 1;
+            switch (r.body.Current)
             {
-                var top = r.stack.Peek();
-                bool more = false;
-                try { more = top.MoveNext(); }
-                catch (Exception e) { Debug.LogException(e); Finish(r); return; }
-                if (!routines.Contains(r)) return;
-                if (!more)
-                {
-                    r.stack.Pop();
-                    if (r.stack.Count == 0) { Finish(r); return; }
-                    continue;
-                }
-                r.readyFrame = frame + 1;
-                switch (top.Current)
-                {
-                    case WaitForSeconds w: r.until = time + w.seconds; return;
-                    case CustomYieldInstruction c: r.waiting = () => c.keepWaiting; return;
-                    case AsyncOperation op: r.waiting = () => !op.isDone; return;
-                    case Coroutine co: r.waiting = () => !co.done; return;
-                    case IEnumerator e: r.stack.Push(e); r.readyFrame = 0; continue;
-                    default: return;
-                }
+                case WaitForSeconds w: r.until = time + w.seconds; break;
+                case CustomYieldInstruction c: r.waiting = () => c.keepWaiting; break;
             }
-        }
-
-        static void Finish(Routine r)
-        {
-            routines.Remove(r);
-            r.handle.done = true;
         }
     }
 }

@@ -96,8 +96,6 @@ namespace UnityEngine
             return int.TryParse(seed, out var s) ? new System.Random(s) : new System.Random();
         }
 
-        internal static void Reseed(int seed) { rng = new System.Random(seed); }
-
         /// <summary>Both ends included, in either order.</summary>
         public static float Range(float minInclusive, float maxInclusive)
         {

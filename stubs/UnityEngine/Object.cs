@@ -99,10 +99,7 @@ namespace UnityEngine
 
     public class YieldInstruction { }
 
-    public sealed class Coroutine : YieldInstruction
-    {
-        internal bool done;
-    }
+    public sealed class Coroutine : YieldInstruction { }
 
     public abstract class CustomYieldInstruction : IEnumerator
     {
@@ -121,7 +118,6 @@ namespace UnityEngine
     public class AsyncOperation : YieldInstruction
     {
         internal float prog;
-        internal bool isDone;
         public float progress => prog;
     }
 

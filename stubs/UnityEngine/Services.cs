@@ -191,21 +191,8 @@ namespace UnityEngine
         public bool isDone => true;
         public Dictionary<string, string> responseHeaders => headers;
 
-        /// <summary>A blank texture the size the PNG header gives.</summary>
-        public Texture2D texture
-        {
-            get
-            {
-                var t = new Texture2D();
-                if (data.Length >= 24 && data[1] == 'P' && data[2] == 'N' && data[3] == 'G')
-                {
-                    t.width = (data[16] << 24) | (data[17] << 16) | (data[18] << 8) | data[19];
-                    t.height = (data[20] << 24) | (data[21] << 16) | (data[22] << 8) | data[23];
-                }
-                else { t.width = 8; t.height = 8; }
-                return t;
-            }
-        }
+        /// <summary>A blank texture.</summary>
+        public Texture2D texture => new Texture2D();
     }
 }
 

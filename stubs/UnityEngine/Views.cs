@@ -1,18 +1,18 @@
 // Stand-in for what the Unity engine loads from its asset files: scenes and Resources prefabs are
 // plain JSON views here (shared/design.md), read into GameObjects; Instantiate clones a hierarchy
 // the way Unity's serializer does. View form:
-//   { "name": "A", "active": false, "pos": [x,y,z], "scale": [x,y,z],
-//     "components": { "TypeName": { "field": value, ... }, "TypeName#2": { ... } },
+//   { "name": "A", "active": false, "pos": [x,y,z],
+//     "components": { "TypeName": { "field": value, ... } },
 //     "children": [ view, ... ] }
 // A child may instead be an instance of another view: { "view": "Resources/path", "name": ...,
-// "pos": ..., "active": ..., "set": { "TypeName" or "child/path:TypeName": { fields } }, "components": ...,
+// "pos": ..., "active": ..., "set": { "TypeName": { fields } }, "components": ...,
 // "children": ... } (set overrides the instance's fields; components and children are added to its root).
 // A field pointing at an object or component names its path ("A/B") inside the same view (in a
 // scene, from a root's name); "res:path" and any Sprite, AudioClip, Texture or ScriptableObject field
 // name a Resources path. A UnityEvent field is a list of { "target": path, "method": name, "arg": v }.
 // Scenes are Assets/Scenes/N.json ({ "roots": [ view, ... ] }); a Resources path P is
-// Assets/Resources/P.prefab.json (prefab), P.asset.json ({ "type": T, "fields": {...} }), P.txt or
-// P.json (text), P.png (placeholder sprite).
+// Assets/Resources/P.prefab.json (prefab), P.asset.json ({ "type": T, "fields": {...} }), P.json
+// (text), P.png (placeholder sprite).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -254,8 +254,8 @@ namespace UnityEngine
                 tex.name = Path.GetFileName(path);
                 found = type == typeof(Texture2D) ? tex : (Object)new Sprite { name = tex.name };
             }
-            else if (wantsObject && (File.Exists(file + ".txt") || File.Exists(file + ".json")))
-                found = new TextAsset { name = Path.GetFileName(path), text = File.ReadAllText(File.Exists(file + ".txt") ? file + ".txt" : file + ".json") };
+            else if (wantsObject && File.Exists(file + ".json"))
+                found = new TextAsset { name = Path.GetFileName(path), text = File.ReadAllText(file + ".json") };
             return cache[key] = found;
         }
 
@@ -290,10 +290,8 @@ namespace UnityEngine
                 if (node["set"] is JsonObject set)
                     foreach (var kv in set)
                     {
-                        int cut = kv.Key.LastIndexOf(':');
-                        var owner = cut < 0 ? go : go.tr.Find(kv.Key.Substring(0, cut))?.go ?? throw new InvalidDataException("No " + kv.Key + " in " + go.name);
-                        var type = FindType(kv.Key.Substring(cut + 1));
-                        var comp = owner.comps.FirstOrDefault(c => c.GetType() == type) ?? throw new InvalidDataException("No " + kv.Key + " in " + go.name);
+                        var type = FindType(kv.Key);
+                        var comp = go.comps.FirstOrDefault(c => c.GetType() == type) ?? throw new InvalidDataException("No " + kv.Key + " in " + go.name);
                         pending.Add(() => Fields.Fill(comp, kv.Value.AsObject(), res));
                     }
             }
@@ -307,11 +305,10 @@ namespace UnityEngine
             if (node["name"] != null) go.name = (string)node["name"];
             if (node["active"] != null) go.activeSelf = (bool)node["active"];
             if (node["pos"] != null) go.tr.m_LocalPosition = (Vector3)Fields.Read(node["pos"], typeof(Vector3), res);
-            if (node["scale"] != null) go.tr.m_LocalScale = (Vector3)Fields.Read(node["scale"], typeof(Vector3), res);
             if (node["components"] is JsonObject cs)
                 foreach (var kv in cs)
                 {
-                    var type = FindType(kv.Key.Split('#')[0]);
+                    var type = FindType(kv.Key);
                     Component comp = type == typeof(RectTransform) ? go.tr : (Component)Activator.CreateInstance(type, true);
                     if (comp != go.tr) go.Attach(comp);
                     if (kv.Value is JsonObject fields && fields.Count > 0) pending.Add(() => Fields.Fill(comp, fields, res));
