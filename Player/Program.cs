@@ -1,7 +1,8 @@
 // The start: does the host's part only. It sets the data path to Assets/, loads scene 0 (the
 // loading scene, which goes on by itself) and plays the commands read from standard input:
 //   wait SECONDS | click PATH | hold PATH SECONDS | type PATH TEXT | toggle PATH | show | quit
-// PATH is the names from a root object down, joined with '/'.
+// PATH is the names from a root object down, joined with '/'; "NAME#N" is the N-th active object of
+// that name among its siblings.
 using System;
 using System.Globalization;
 using System.IO;

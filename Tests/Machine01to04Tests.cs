@@ -20,7 +20,7 @@ namespace Tests
         public void J15_level01_multiplies_wild_lines_offers_free_spin_packages_and_toggles_the_music_show()
         {
             using var device = new Device { Seed = 14 };
-            const string Music = "click Level01(Clone)/MusicShowButton\nwait 1\n", Shape = "Level01(Clone)/AudioSpectrue/AudioShape";
+            const string Music = "click Level01(Clone)/MusicShowButton\nwait 1\n", Shape = "Level01(Clone)/AudioSpectrue/AudioShape", Wild = "Level01(Clone)/WildBetAnm/WildBet";
             var run = device.Play(Enter(1) + Music + "show\n" + Music + Spin + "wait 3\nshow\nwait 12\nshow\nclick UIComForms/ChooseFreeSpin/Buttons/100\nwait 3\nshow\n" +
                 Repeat("wait 3\n" + Collect + Collect, 12) + "wait 10\nshow\n");
             // The music show starts hidden; the button shows the spectrum bars and hides them again.
@@ -29,7 +29,7 @@ namespace Tests
             Assert.Empty(run.Under(1, "Level01(Clone)/AudioSpectrue"));
             // The first spin rolled X2 on a winning line with a wild, and three free-spin symbols.
             double bets = LineBets(Board(run.Shows[1], 1), 2);
-            Assert.Equal("X2", run.At(1, "Level01(Clone)/WildBet"));
+            Assert.Equal("X2", run.At(1, Wild));
             Assert.True(bets > LineBets(Board(run.Shows[1], 1)), "seed 14: no winning line holds a wild");
             Assert.Equal(3, Cards(run.Shows[1], 1).Count(s => s == "FreeSpin"));
             Assert.Equal(N(bets * 100), run.At(2, UI + "WinCredits"));
@@ -37,6 +37,10 @@ namespace Tests
             Assert.Equal(("3", "3"), (run.At(3, Tips + "TotalTimes"), run.At(3, Tips + "CurTimes")));
             Assert.Equal("SPIN", run.Last(SpinText));
             Assert.Equal(N(4900 + Money(run.Last(UI + "WinCredits"))), run.Last(UI + "TotalCredits"));
+            // The last free spin has no winning line with a wild, so no multiplier is left on screen.
+            var last = Board(run.Shows[^1], 1);
+            Assert.Equal(LineBets(last), LineBets(last, 2));
+            Assert.Null(run.Last(Wild));
         }
 
         [Fact]

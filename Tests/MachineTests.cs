@@ -19,7 +19,7 @@ namespace Tests
         static readonly JsonNode Jackpot = Read("Resources/00Level/Level01/prefabs/Level01.prefab.json")["components"]["JackPotDate"];
 
         /// <summary>What Level01's board in a show pays, in bets, a line holding a wild multiplied by the "Xn" it shows.</summary>
-        static double Paid(Dictionary<string, string> show) => LineBets(Board(show, 1), show.TryGetValue("Level01(Clone)/WildBet", out var x) ? int.Parse(x.Substring(1)) : 1);
+        static double Paid(Dictionary<string, string> show) => LineBets(Board(show, 1), show.TryGetValue("Level01(Clone)/WildBetAnm/WildBet", out var x) ? int.Parse(x.Substring(1)) : 1);
 
         /// <summary>Goes on through whatever a round brings: big win, more free spins, chest, jackpot.</summary>
         static string Drive(int times) => Repeat("wait 5\nshow\n" + Onward + "click InGameUIRoot/JackPot/RewardForm/CollectButton\n", times);
@@ -131,14 +131,15 @@ namespace Tests
         public void J8_a_big_win_counts_up_awards_lucky_stars_and_collects_into_the_round()
         {
             using var device = new Device { Seed = 1 };
-            var run = device.Play(Enter(1) + Spin + "wait 3\nshow\nwait 25\nshow\n" + Collect + "show\n" + Collect + "wait 10\nshow\n");
+            var run = device.Play(Enter(1) + Spin + "wait 3\nshow\nwait 25\nshow\n" + Collect + "show\n" + Collect + "wait 2\nshow\nwait 3\nshow\nwait 4\nshow\nwait 3\nshow\n");
             double bets = Paid(run.Shows[0]), win = bets * 100;
             Assert.True(bets >= 20, "seed 1 no longer gives a super win");
             Assert.Equal(N(win), run.At(1, "UIComForms/BigWinAnm/WinCredits"));
             Assert.Equal("COLLECT", run.At(2, "UIComForms/BigWinAnm/CollectButton/Text"));
             Assert.Empty(run.Under(3, "UIComForms/BigWinAnm"));
             Assert.Equal((N(4900 + win), N(win)), (run.Last(UI + "TotalCredits"), run.Last(UI + "WinCredits")));
-            Assert.Equal(new[] { "BigWin", "MegaWin", "SuperWin" }.Select(b => "sprite " + b), new[] { "BigWin", "MegaWin", "SuperWin" }.Select(b => run.Last("UIWinAnm(Clone)/" + b)));
+            // The banners play in turn (big, mega at 10x, super at 20x) and each is gone after its show.
+            Assert.Equal(new[] { "BigWin", "MegaWin", "SuperWin", null }, Enumerable.Range(3, 4).Select(i => run.Under(i, "UIWinAnm(Clone)/").SingleOrDefault()?.Substring(16)));
             // One star per 4 bets won, 3 to 20.
             Assert.Equal((double)Math.Clamp((int)(bets / 4), 3, 20), Saved(device, "int:LuckyStarData_LuckyStarNum"));
         }
@@ -148,12 +149,13 @@ namespace Tests
         {
             using var device = new Device { Seed = 35 };
             const string Chest = "MiniGameManeger/Bonus_Baoxiang(Clone)/";
-            var run = device.Play(Enter(1) + Spin + "wait 3\nshow\nwait 10\nshow\nclick " + Chest + "Box2\nwait 1\nshow\nwait 12\nshow\n");
+            var run = device.Play(Enter(1) + Spin + "wait 3\nshow\nwait 3\nshow\nwait 7\nshow\nclick " + Chest + "Box2\nwait 1\nshow\nwait 12\nshow\n");
             Assert.Equal(3, Cards(run.Shows[0], 1).Count(s => s == "Bonus"));
-            Assert.Equal(("", "sprite Bonus"), (run.At(1, Chest + "WinText"), run.At(1, "UIWinAnm(Clone)/Bonus")));
-            double box = Money(run.At(2, Chest + "WinText"));
+            // The bonus banner plays and is gone when the chest opens.
+            Assert.Equal(("sprite Bonus", null, ""), (run.At(1, "UIWinAnm(Clone)/Bonus"), run.At(2, "UIWinAnm(Clone)/Bonus"), run.At(2, Chest + "WinText")));
+            double box = Money(run.At(3, Chest + "WinText"));
             Assert.True(box % 100 == 0 && box >= 800 && box <= 2000, "box " + box);
-            Assert.Empty(run.Under(3, Chest));
+            Assert.Empty(run.Under(4, Chest));
             Assert.Equal(N(4900 + Paid(run.Shows[0]) * 100 + box), run.Last(UI + "TotalCredits"));
             Assert.Equal("SPIN", run.Last(SpinText));
         }

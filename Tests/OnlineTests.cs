@@ -86,12 +86,15 @@ namespace Tests
             File.WriteAllText(device.Database, all.ToJsonString());
             const string check = "wait 5\nclick LobbyUIRoot/EmailButton\nwait 1\nclick " + Mail + "CheckButton\nwait 1\nshow\n";
 
-            var run = device.Play(check + "click " + Mail + "List/Mail(Clone)/checkButton\nwait 1\nshow\n");
+            var run = device.Play(check + "click " + Mail + "List/Mail(Clone)/checkButton\nwait 1\nshow\nclick " + Mail + "List/Mail(Clone)#2/checkButton\nwait 1\nshow\n");
             Assert.Equal(new[] { "Welcome", "Update", "Gift" }, Titles(run, 0));
             Assert.Equal(new[] { "Update", "Gift" }, Titles(run, 1));
             Assert.Equal("1001_-1|1002_0|", (string)Db(device)["UserEmail"][Uid(device)]["SystemEmail"]["content"]);
+            // The personal mail's row deletes it from the user's mail folder.
+            Assert.Equal(new[] { "Update" }, Titles(run, 2));
+            Assert.Null(Db(device)["UserEmail"][Uid(device)]["2001"]);
 
-            Assert.Equal(new[] { "Update", "Gift" }, Titles(device.Play(check), 0));
+            Assert.Equal(new[] { "Update" }, Titles(device.Play(check), 0));
         }
     }
 }

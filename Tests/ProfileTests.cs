@@ -54,20 +54,20 @@ namespace Tests
         public void J31_player_info_shows_id_name_and_a_picked_logo_is_kept_after_a_restart()
         {
             using var device = new Device();
-            const string open = "wait 5\nclick LobbyUIRoot/LobbyUIButton/UserLogoButton\nwait 1\nshow\n";
-            var run = device.Play(open + $"click {Info}ChooseLogo\nwait 1\nclick {Info}ChooseLogoForm/Logos/ALogo(Clone)\nwait 1\n"
-                + $"click {Info}ChooseLogoForm/CloseButton\nwait 1\nshow\n");
+            const string open = "wait 5\nclick LobbyUIRoot/LobbyUIButton/UserLogoButton\nwait 1\nshow\n", Logo = "LobbyUIRoot/LobbyUIButton/UserLogoButton";
+            var run = device.Play(open + $"click {Info}ChooseLogo\nwait 1\nclick {Info}ChooseLogoForm/Logos/ALogo(Clone)#3\nwait 1\nshow\n"
+                + $"click {Info}ChooseLogoForm/Logos/ALogo(Clone)#7\nwait 1\nclick {Info}ChooseLogoForm/CloseButton\nwait 1\nshow\n");
             string id = run.At(0, Info + "PlayerID");
             Assert.InRange(int.Parse(id), 1000000, 4999999);
             Assert.Equal("player" + id, run.At(0, Info + "PlayerName"));
-            Assert.Empty(run.Under(1, Info));
-            // The first logo button is logo 1; a new player has logo 0 (Image sprites are not listed by show).
-            Assert.Equal(1, (int)Prefs(device)["int:PlayerData_PlayerLogoIndex"]);
+            Assert.Empty(run.Under(2, Info));
+            // A new player has logo 0; the third and then the seventh logo button pick logos 3 and 7, and the lobby logo follows.
+            Assert.Equal(new[] { "image 0", "image 3", "image 7" }, Enumerable.Range(0, 3).Select(i => run.At(i, Logo)));
 
             run = device.Play(open);
             Assert.Equal(id, run.Last(Info + "PlayerID"));
             Assert.Equal("player" + id, run.Last(Info + "PlayerName"));
-            Assert.Equal(1, (int)Prefs(device)["int:PlayerData_PlayerLogoIndex"]);
+            Assert.Equal("image 7", run.Last(Logo));
         }
 
         [Fact]

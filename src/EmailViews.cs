@@ -82,6 +82,14 @@ public class EmailViews : MonoBehaviour
                 {
                     Destroy(go);
                 }
+                else if (alluserEmails.ContainsValue(email))
+                {
+                    // A personal mail is deleted from the user's mail folder.
+                    EmailClientManager.Instance.DeleteUserEmail(email, () =>
+                    {
+                        Destroy(go);
+                    }, null);
+                }
                 else {
                     // The row is removed only after the state write succeeds; on failure it stays
                     // visible.

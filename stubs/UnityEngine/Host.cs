@@ -27,7 +27,10 @@ namespace UnityEngine
 
         public static void Quit() => PlayerPrefs.Flush();
 
-        /// <summary>The active object a path of names leads to, from a root down.</summary>
+        /// <summary>
+        /// The active object a path of names leads to, from a root down; a part "NAME#N" is the N-th
+        /// active object of that name among its siblings.
+        /// </summary>
         public static GameObject Find(string path)
         {
             var parts = path.Split('/');
@@ -35,7 +38,10 @@ namespace UnityEngine
             GameObject found = null;
             foreach (var part in parts)
             {
-                found = level.FirstOrDefault(g => g.name == part && g.activeInHierarchy && !g.destroyed);
+                string name = part;
+                int cut = part.LastIndexOf('#'), n = 1;
+                if (cut > 0 && int.TryParse(part.Substring(cut + 1), out var k) && k > 0) { name = part.Substring(0, cut); n = k; }
+                found = level.Where(g => g.name == name && g.activeInHierarchy && !g.destroyed).ElementAtOrDefault(n - 1);
                 if (found == null) return null;
                 level = found.tr.children.Select(t => t.go);
             }
@@ -115,7 +121,7 @@ namespace UnityEngine
             return null;
         }
 
-        /// <summary>Every active Text as "PATH: text" and SpriteRenderer as "PATH: sprite NAME".</summary>
+        /// <summary>Every active Text as "PATH: text", SpriteRenderer as "PATH: sprite NAME" and Image with a sprite as "PATH: image NAME".</summary>
         public static List<string> Show()
         {
             var lines = new List<string>();
@@ -126,6 +132,7 @@ namespace UnityEngine
                     {
                         if (c is Text t && t.enabled) lines.Add(PathOf(g) + ": " + t.text.Replace("\n", "\\n"));
                         else if (c is SpriteRenderer s) lines.Add(PathOf(g) + ": sprite " + (s.sprite ? s.sprite.name : "none"));
+                        else if (c is Image i && i.enabled && i.sprite) lines.Add(PathOf(g) + ": image " + i.sprite.name);
                     }
                 }
             return lines;
