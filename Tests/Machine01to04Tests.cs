@@ -19,7 +19,7 @@ namespace Tests
         [Fact]
         public void J15_level01_multiplies_wild_lines_offers_free_spin_packages_and_toggles_the_music_show()
         {
-            using var device = new Device { Seed = 14 };
+            using var device = new Device { Seed = 200 };
             const string Music = "click Level01(Clone)/MusicShowButton\nwait 1\n", Shape = "Level01(Clone)/AudioSpectrue/AudioShape";
             var run = device.Play(Enter(1) + Music + "show\n" + Music + Spin + "wait 3\nshow\nwait 12\nshow\nclick UIComForms/ChooseFreeSpin/Buttons/100\nwait 3\nshow\n" +
                 Repeat("wait 3\n" + Collect + Collect, 12) + "wait 10\nshow\n");
@@ -30,7 +30,7 @@ namespace Tests
             // The first spin rolled X2 on a winning line with a wild, and three free-spin symbols.
             double bets = LineBets(Board(run.Shows[1], 1), 2);
             Assert.Equal("X2", run.At(1, "Level01(Clone)/WildBet"));
-            Assert.True(bets > LineBets(Board(run.Shows[1], 1)), "seed 14: no winning line holds a wild");
+            Assert.True(bets > LineBets(Board(run.Shows[1], 1)), "seed 200: no winning line holds a wild");
             Assert.Equal(3, Cards(run.Shows[1], 1).Count(s => s == "FreeSpin"));
             Assert.Equal(N(bets * 100), run.At(2, UI + "WinCredits"));
             // The "100" package: 3 free spins.
@@ -42,15 +42,15 @@ namespace Tests
         [Fact]
         public void J16_level02_sticks_wilds_during_free_spins_and_keeps_wilds_off_reel_1()
         {
-            using var device = new Device { Seed = 4 };
+            using var device = new Device { Seed = 22 };
             var run = device.Play(Enter(2) + Spin + "wait 3\nshow\n" + Repeat("wait 4\nshow\n" + Collect + Collect, 18) + Spin + "wait 3\nshow\n");
-            Assert.True(Cards(run.Shows[0], 2).Count(s => s == "FreeSpin") >= 3, "seed 4: no free spins");
+            Assert.True(Cards(run.Shows[0], 2).Count(s => s == "FreeSpin") >= 3, "seed 22: no free spins");
             var free = run.Shows.Where(s => s[SpinText] == "FREE\\nSPIN").Select(Masks).ToList();
             // A wild stays for the rest of the free spins; none is on reel 1.
             for (int i = 1; i < free.Count; i++) Assert.Empty(free[i - 1].Except(free[i]));
             Assert.True(free[^1].Length >= 5);
             Assert.DoesNotContain(free[^1], m => m.StartsWith("Group01"));
-            // Seed 4: the second free spin pays only through its stuck wilds.
+            // Seed 22: the second free spin pays only through its stuck wilds.
             string[] masks = Masks(run.Shows[5]);
             Assert.Equal(0, LineBets(Board(run.Shows[5], 2)));
             Assert.Equal(LineBets(Board(run.Shows[5], 2), wilds: masks.Select(m => (m[6] - '0', m[12] - '0'))) * 100, Money(run.At(6, UI + "WinCredits")) - Money(run.At(5, UI + "WinCredits")), 2);
@@ -62,7 +62,7 @@ namespace Tests
         [Fact]
         public void J17_level03_fills_an_egg_per_free_spin_trigger_and_the_fifth_gives_100_free_spins()
         {
-            using var device = new Device { Seed = 3 };
+            using var device = new Device { Seed = 10 };
             string round = Spin + "wait 3\nshow\nwait 4\n" + Collect + Collect + "click MiniGameManeger/Bonus_Baoxiang(Clone)/Box1\nwait 1\n",
                 bet = "click " + UI + "AddBet\nwait 0.1\nshow\nclick " + UI + "DecBet\n";
             var run = device.Play(Enter(3) + Repeat(round, 9) + bet + Repeat(round, 135) + bet + Repeat(round, 25));
@@ -80,11 +80,11 @@ namespace Tests
         [Fact]
         public void J18_level04_progress_points_fill_the_bar_that_opens_the_pick_bonus_paid_on_collect()
         {
-            using var device = new Device { Seed = 5 };
+            using var device = new Device { Seed = 54 };
             const string Game = "MiniGameManeger/Level04MiniGame(Clone)/";
             var run = device.Play(Enter(4) + Spin + "wait 3\nshow\nwait 3\nclick " + Game + "One/Pick2\nwait 5\nclick " + Game + "Two/Pick1\nwait 5\nclick " + Game +
                 "Three/Pick3\nwait 3\nshow\nclick " + Game + "GameOver/CollectButton\nwait 10\nshow\n" +
-                Repeat(Spin + "wait 3\nshow\nwait 6\n" + Collect + Collect + "wait 1\n", 5) + "wait 3\nclick " + Game + "One/Pick1\nwait 1\nshow\n");
+                Repeat(Spin + "wait 3\nshow\nwait 6\n" + Collect + Collect + "wait 1\n", 8) + "wait 3\nclick " + Game + "One/Pick1\nwait 1\nshow\n");
             Func<int, string, double> at = (i, path) => Money(run.At(i, Game + path));
             int Points(int i) => Cards(run.Shows[i], 4).Count(s => s == "ProgressPoint");
             // A new game starts the bar at 80 of 10, so the first spin opens the bonus, seeded with 40 max
@@ -97,11 +97,11 @@ namespace Tests
             Assert.InRange(Money(run.At(2, UI + "TotalCredits")) - (4900 + total + LineBets(Board(run.Shows[0], 4)) * 100), -0.5, 0.5);
             Assert.Empty(run.Under(2, Game));
             // Then the bar fills from 0: the bonus opens after the spin that brings it to 10.
-            var points = Enumerable.Range(3, 5).Select(Points).ToArray();
-            Assert.True(points.Take(4).Sum() < 10 && points.Sum() >= 10, "seed 5: the bar fills on another spin");
-            Assert.All(Enumerable.Range(3, 5), i => Assert.Empty(run.Under(i, Game)));
+            var points = Enumerable.Range(3, 8).Select(Points).ToArray();
+            Assert.True(points.Take(7).Sum() < 10 && points.Sum() >= 10, "seed 54: the bar fills on another spin");
+            Assert.All(Enumerable.Range(3, 8), i => Assert.Empty(run.Under(i, Game)));
             // Its picks are 4-10 % of the points: a bet for each ProgressPoint.
-            Assert.All(Enumerable.Range(1, 3), p => Assert.InRange(at(8, "One/Pick" + p + "/winText"), points.Sum() * 100 * 0.04 - 0.5, points.Sum() * 100 * 0.1 + 0.5));
+            Assert.All(Enumerable.Range(1, 3), p => Assert.InRange(at(11, "One/Pick" + p + "/winText"), points.Sum() * 100 * 0.04 - 0.5, points.Sum() * 100 * 0.1 + 0.5));
         }
     }
 }

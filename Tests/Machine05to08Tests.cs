@@ -41,13 +41,13 @@ namespace Tests
         [Fact]
         public void J20_winning_cards_are_replaced_and_fall_and_the_next_win_pays_double()
         {
-            using var device = new Device { Seed = 48 };
+            using var device = new Device { Seed = 3 };
             var run = device.Play(Enter(6) + Spin + "wait 3\nshow\n" + Repeat(Shows, 20) + "wait 15\nshow\n");
             var first = Board(run.Shows[0], 6);
             var won = new HashSet<(int g, int r)>();
             double firstWin = LineBets(first, won: won);
             int x2 = run.Shows.FindIndex(s => s.GetValueOrDefault("Level06(Clone)/BonusBet") == "X2");
-            Assert.True(firstWin > 0 && x2 > 0, "seed 48 no longer cascades");
+            Assert.True(firstWin > 0 && x2 > 0, "seed 3 no longer cascades");
             // Each reel now holds its replaced cards on top and, below them, the cards that stayed, in order.
             var shown = Board(run.Shows[x2], 6);
             var next = new string[6, 4];
@@ -67,7 +67,7 @@ namespace Tests
         [Fact]
         public void J21_during_free_spins_reels_2_to_4_may_turn_wild_and_stay_wild_for_the_round()
         {
-            using var device = new Device { Seed = 12 };
+            using var device = new Device { Seed = 25 };
             var run = device.Play(Enter(7) + Spin + Repeat(Onward + Repeat(Shows, 8), 30) + Spin + "wait 5\nshow\n" + Shows);
             var wildReels = new List<int>();
             // Boards of free spins: the count shown is below the total.
@@ -89,7 +89,7 @@ namespace Tests
         [Fact]
         public void J22_the_chosen_bet_locks_and_paid_rounds_add_sticky_wild_lines_at_50_60_65_until_68()
         {
-            using var device = new Device { Seed = 1 };
+            using var device = new Device { Seed = 6 };
             const string Choose = "click UIComForms/ChooseBet/";
             var run = device.Play(Enter(8) + "show\n" + Choose + "AddBet\nshow\n" + Choose + "SubBet\n" + Choose + "ConfirmButton\nwait 1\nclick " + UI + "AddBet\nwait 1\nshow\n" +
                 Repeat(Spin + "wait 7\nshow\n" + Shows + "wait 4\n" + Onward, 130));
@@ -110,7 +110,7 @@ namespace Tests
                 Assert.Equal("Wild", board[3, 2]);
                 rounds.Add(n);
             }
-            Assert.True(rounds.Min() < 50 && rounds.Max() > 68, "seed 1 no longer plays past round 68");
+            Assert.True(rounds.Min() < 50 && rounds.Max() > 68, "seed 6 no longer plays past round 68");
         }
     }
 }

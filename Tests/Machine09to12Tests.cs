@@ -22,12 +22,12 @@ namespace Tests
         [Fact]
         public void J23_Level09_a_winning_line_with_a_wild_scores_a_goal_of_8_to_19_bets()
         {
-            using var device = new Device { Seed = 11 };
+            using var device = new Device { Seed = 3 };
             var run = device.Play(Enter(9) + Spin + Round);
             var board = Board(run.Shows[0], 9);
             var won = new HashSet<(int g, int r)>();
             double bets = LineBets(board, won: won);
-            Assert.True(won.Any(k => board[k.g, k.r] == "Wild"), "seed 11 no longer wins with a wild");
+            Assert.True(won.Any(k => board[k.g, k.r] == "Wild"), "seed 3 no longer wins with a wild");
             double goal = Money(run.At(1, "Level09(Clone)/GoalAnm/GoalText"));
             Assert.True(goal % 100 == 0 && goal >= 800 && goal <= 1900, "goal " + goal);
             Assert.Null(run.Last("Level09(Clone)/GoalAnm/GoalText"));
@@ -37,7 +37,7 @@ namespace Tests
         [Fact]
         public void J24_Level10_the_attack_changes_normal_cards_in_play_and_the_board_is_paid_again()
         {
-            using var device = new Device { Seed = 11 };
+            using var device = new Device { Seed = 3 };
             var run = device.Play(Enter(10) + Spin + Round);
             var before = Board(run.Shows[0], 10);
             var after = Board(run.Shows[1], 10);
@@ -52,7 +52,7 @@ namespace Tests
         [Fact]
         public void J25_Level11_cards_turned_wild_after_the_stop_are_what_the_spin_pays()
         {
-            using var device = new Device { Seed = 54 };
+            using var device = new Device { Seed = 13 };
             var run = device.Play(Enter(11) + Spin + Round);
             var before = Board(run.Shows[0], 11);
             var after = Board(run.Shows[1], 11);

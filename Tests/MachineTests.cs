@@ -113,7 +113,7 @@ namespace Tests
         [Fact]
         public void J7_three_free_spin_symbols_run_the_chosen_free_spins_unpaid_with_more_from_the_comb_form()
         {
-            using var device = new Device { Seed = 14 };
+            using var device = new Device { Seed = 15 };
             var run = device.Play(Enter(1) + Spin + "wait 3\nshow\nwait 12\nclick UIComForms/ChooseFreeSpin/Buttons/2\nwait 3\nshow\n" + Drive(60) + "wait 10\nshow\n");
             Assert.InRange(Cards(run.Shows[0], 1).Count(s => s == "FreeSpin"), 3, 15);
             // The "2" package of Level01's chooser: 30 free spins.
@@ -130,10 +130,10 @@ namespace Tests
         [Fact]
         public void J8_a_big_win_counts_up_awards_lucky_stars_and_collects_into_the_round()
         {
-            using var device = new Device { Seed = 1 };
+            using var device = new Device { Seed = 33 };
             var run = device.Play(Enter(1) + Spin + "wait 3\nshow\nwait 25\nshow\n" + Collect + "show\n" + Collect + "wait 10\nshow\n");
             double bets = Paid(run.Shows[0]), win = bets * 100;
-            Assert.True(bets >= 20, "seed 1 no longer gives a super win");
+            Assert.True(bets >= 20, "seed 33 no longer gives a super win");
             Assert.Equal(N(win), run.At(1, "UIComForms/BigWinAnm/WinCredits"));
             Assert.Equal("COLLECT", run.At(2, "UIComForms/BigWinAnm/CollectButton/Text"));
             Assert.Empty(run.Under(3, "UIComForms/BigWinAnm"));
@@ -146,7 +146,7 @@ namespace Tests
         [Fact]
         public void J9_three_bonus_symbols_open_the_chest_game_whose_box_pays_8_to_20_bets()
         {
-            using var device = new Device { Seed = 35 };
+            using var device = new Device { Seed = 199 };
             const string Chest = "MiniGameManeger/Bonus_Baoxiang(Clone)/";
             var run = device.Play(Enter(1) + Spin + "wait 3\nshow\nwait 10\nshow\nclick " + Chest + "Box2\nwait 1\nshow\nwait 12\nshow\n");
             Assert.Equal(3, Cards(run.Shows[0], 1).Count(s => s == "Bonus"));
@@ -179,7 +179,7 @@ namespace Tests
         public void J11_the_mega_bet_stakes_the_round_win_on_colour_x2_and_suit_x4_and_a_miss_loses_it()
         {
             Func<string, bool> red = card => card == "sprite Heart" || card == "sprite Diamond";
-            using (var device = new Device { Seed = 29 })
+            using (var device = new Device { Seed = 22 })
             {
                 var run = device.Play(Enter(1) + Spin + "wait 15\nshow\nclick " + UI + "MegaBet\nwait 1\nshow\nclick " + Lucky + "RedButton\nwait 2\nshow\n" +
                     "click " + Lucky + "DiamondButton\nwait 2\nshow\nclick " + Lucky + "TakeWinButton\nwait 3\nshow\n");
@@ -187,7 +187,7 @@ namespace Tests
                 double won = Money(run.At(0, UI + "WinCredits")), credits = Money(run.At(0, UI + "TotalCredits"));
                 Assert.Equal(("TAKE WINNINGS:" + N(won, 0), N(credits - won)), (run.At(1, Lucky + "WinCredits"), run.At(1, UI + "TotalCredits")));
                 Assert.Equal(new[] { "sprite Front", "sprite Front" }, new[] { "Poker1", "Poker2" }.Select(p => run.At(1, Lucky + p)));
-                Assert.True(red(run.At(2, Lucky + "Poker2")), "seed 29: the first card is no longer red");
+                Assert.True(red(run.At(2, Lucky + "Poker2")), "seed 22: the first card is no longer red");
                 Assert.Equal("TAKE WINNINGS:" + N(2 * won, 0), run.At(2, Lucky + "WinCredits"));
                 Assert.Equal("sprite Diamond", run.At(3, Lucky + "Poker1"));
                 Assert.Equal("TAKE WINNINGS:" + N(8 * won, 0), run.At(3, Lucky + "WinCredits"));
@@ -209,7 +209,7 @@ namespace Tests
         [Fact]
         public void J12_enough_bets_level_up_with_the_reward_form_and_the_unlocked_machine()
         {
-            using var device = new Device { Seed = 12 };
+            using var device = new Device { Seed = 1 };
             string round = Spin + "wait 15\n" + Collect + Collect + "wait 2\n";
             var run = device.Play(Enter(1) + "click " + UI + "MaxBet\n" + round + round + round + Spin + "wait 8\nshow\n" +
                 "click UIComForms/LevelUpForm/UnLockLevelForm/GoMachineButton\nwait 5\nshow\n");
@@ -250,7 +250,7 @@ namespace Tests
         [Fact]
         public void J14_each_spin_the_odds_control_weighs_win_against_cost_for_the_level_target()
         {
-            using var device = new Device { Seed = 1 };
+            using var device = new Device { Seed = 20 };
             var run = device.Play(Enter(1) + Spin + "wait 3\nshow\nwait 25\n" + Collect + Collect + "wait 10\n" + Spin + "wait 5\n");
             var steps = Regex.Matches(run.Log, @"cost__(\S+)\s+total__(\S+)\s+rate__(\S+)").Select(m => (cost: double.Parse(m.Groups[1].Value), win: double.Parse(m.Groups[2].Value))).ToArray();
             double won = Paid(run.Shows[0]) * 100;

@@ -128,7 +128,7 @@ namespace Tests
         [Fact]
         public void J33_a_round_in_a_machine_drops_loot_that_the_levels_loots_button_shows_counted()
         {
-            using var device = new Device { Seed = 30 };
+            using var device = new Device { Seed = 25 };
             var run = device.Play(Enter(1) + Spin + "wait 6\nclick " + UI + "LootsButton\nwait 1\nshow\n");
             // On this seed the round's loot roll (lootProbty 0.2) hits: one chip 1-9, worth the bet of 100.
             int chip = Assert.Single(Enumerable.Range(1, 9), i => run.Last($"{Collect}Themes/Level01/Chip{i}/Num") != "0");
