@@ -312,6 +312,8 @@ namespace UnityEngine
             timers.Add(new Timer { owner = owner, method = method, due = time + delay, rate = rate });
         }
 
+        public static void RemoveTimers(MonoBehaviour owner, string method) => timers.RemoveAll(t => t.owner == owner && t.method == method);
+
         static void PumpTimers()
         {
             foreach (var t in timers.ToArray())

@@ -137,6 +137,8 @@ namespace UnityEngine
         public void Invoke(string methodName, float time) => Loop.AddTimer(this, methodName, time, -1);
 
         public void InvokeRepeating(string methodName, float time, float repeatRate) => Loop.AddTimer(this, methodName, time, repeatRate);
+
+        public void CancelInvoke(string methodName) => Loop.RemoveTimers(this, methodName);
     }
 
     public sealed class GameObject : Object
@@ -251,7 +253,7 @@ namespace UnityEngine
         }
     }
 
-    public class Transform : Component
+    public class Transform : Component, IEnumerable
     {
         internal Transform parent;
         internal readonly List<Transform> children = new List<Transform>();
@@ -314,6 +316,9 @@ namespace UnityEngine
 
         [Obsolete("FindChild has been deprecated. Use Find instead (UnityUpgradable) -> Find([mscorlib] System.String)", false)]
         public Transform FindChild(string n) => Find(n);
+
+        /// <summary>The direct children, as they stand when the loop starts.</summary>
+        public IEnumerator GetEnumerator() => children.ToArray().GetEnumerator();
     }
 
     public sealed class RectTransform : Transform
