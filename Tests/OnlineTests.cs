@@ -31,6 +31,9 @@ namespace Tests
             Assert.Equal(5000, (int)user["curCoins"]);
             Assert.StartsWith("Player", (string)user["userName"]);
             Assert.Equal(10000, (long)Db(device)["UserEmail"][uid]["SystemEmail"]["senderTime"]);
+            // The account's password is not the device identifier that names it.
+            var password = (string)JsonNode.Parse(File.ReadAllText(device.Database))["__local_auth_users__"][uid]["password"];
+            Assert.NotEqual(UnityEngine.SystemInfo.deviceUniqueIdentifier, password);
 
             var again = device.Play("wait 5\nclick LobbyUIRoot/ChartButton\nshow\n");
             Assert.Empty(again.Errors);
@@ -94,7 +97,10 @@ namespace Tests
             Assert.Equal(new[] { "Update" }, Titles(run, 2));
             Assert.Null(Db(device)["UserEmail"][Uid(device)]["2001"]);
 
-            Assert.Equal(new[] { "Update" }, Titles(device.Play(check), 0));
+            // A second check lists each mail once.
+            run = device.Play(check + "click " + Mail + "CheckButton\nwait 1\nshow\n");
+            Assert.Equal(new[] { "Update" }, Titles(run, 0));
+            Assert.Equal(new[] { "Update" }, Titles(run, 1));
         }
     }
 }

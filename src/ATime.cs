@@ -51,18 +51,19 @@ public class ATime
     }
 
 
-    public ATime() { }
-
-    public ATime(string str)
+    public ATime()
     {
-        dateStr = str;
-
         // Month names from the enum give "Jan"->1 ... "Dec"->12, matching the header's
         // three-letter names.
         for (int i = 1; i <= 12; i++)
         {
             mon.Add(((Month)i).ToString(), i);
         }
+    }
+
+    public ATime(string str) : this()
+    {
+        dateStr = str;
 
         SetDate(dateStr);
     }

@@ -216,7 +216,14 @@ public class ChartMessageData {
                 {
                     onSuccess();
                 }
-            }, null);
+            },
+            delegate
+            {
+                if (onFailed != null)
+                {
+                    onFailed("send failed");
+                }
+            });
     }
 
 }

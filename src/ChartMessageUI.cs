@@ -27,6 +27,7 @@ public class ChartMessageUI : MonoBehaviour
     int contentLength = 300;
 
     DateTime lastSendTime;
+    bool isListening;
     public string nodePath;
     // Use this for initialization
     void Start()
@@ -45,9 +46,12 @@ public class ChartMessageUI : MonoBehaviour
 
     void OnEnable()
     {
-        // Every enable attaches another listener; the dictionary check below stops duplicate lines
-        // from appearing.
-        AddNodeMessageAtPath();
+        // The listener is attached on the first enable only, so reopening the panel adds no more.
+        if (!isListening)
+        {
+            isListening = true;
+            AddNodeMessageAtPath();
+        }
     }
 
     public void Init()
@@ -106,8 +110,7 @@ public class ChartMessageUI : MonoBehaviour
         {
             string json = arge.Snapshot.GetRawJsonValue();
             AChartMessage message = JsonUtility.FromJson<AChartMessage>(json);
-            // Messages are deduplicated by timestamp, and messages that arrive from multiple
-            // listeners are dropped here.
+            // Messages are deduplicated by timestamp.
             if (!allChartMessageDic.ContainsKey(message.time))
             {
                 allChartMessageDic.Add(message.time, message);
@@ -120,7 +123,6 @@ public class ChartMessageUI : MonoBehaviour
     void OnMessageAdded(AChartMessage mess)
     {
         tipsText.text += "\n添加成功" + mess.time.ToString();
-        allChartMessage.Add(mess);
         // The stored UTC FILETIME is converted for display, so the shown time follows the device
         // time zone.
         DateTime fromtime = DateTime.FromFileTimeUtc(mess.time);

@@ -179,10 +179,16 @@ public class EmailClientManager
             // Runs after both dictionaries are filled so stored states can be copied onto the
             // system mails.
             CombinEmail();
-            success();
+            if (success != null)
+            {
+                success();
+            }
         }, () =>
         {
-            failed();
+            if (failed != null)
+            {
+                failed();
+            }
         });
     }
 

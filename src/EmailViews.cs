@@ -32,8 +32,7 @@ public class EmailViews : MonoBehaviour
         {
             EmailClientManager.Instance.CheckEmail(() =>
             {
-                // Init does not clear existing rows, so a second check adds rows on top of the
-                // ones already shown.
+                // Init clears the rows already shown, so a second check lists each mail once.
                 Init();
             });
         });
@@ -44,6 +43,13 @@ public class EmailViews : MonoBehaviour
     {
         allSystemEmail = EmailClientManager.Instance.allSystemEmailDic;
         alluserEmails = EmailClientManager.Instance.allUserEmailDic;
+        foreach (Transform row in emailParent)
+        {
+            if (row.gameObject != aEamilView)
+            {
+                Destroy(row.gameObject);
+            }
+        }
         foreach (var item in allSystemEmail)
         {
             // Skips the state record (sender time 10000) and mails already marked "-1".

@@ -18,6 +18,7 @@ public class SFireBaseAuth
     FSUserData fsRemoteUserData;
 
     const string localUserDataStr = "FireBase_LocalUserData";
+    const string devicePasswordStr = "FireBase_DevicePassword";
     FSUserData fsLocalUserData;
 
     bool isLogin;
@@ -129,7 +130,16 @@ public class SFireBaseAuth
     public void LoginWithDevice(UnityAction<Task<FirebaseUser>> successAction, UnityAction<Task> defAction)
     {
         var deviceEmail = SystemInfo.deviceUniqueIdentifier + "@gmail.com";
-        var devicePassward = SystemInfo.deviceUniqueIdentifier;
+        // The password is a random secret made on first login and kept on this device, not the
+        // device identifier, which others can know.
+        var devicePassward = PlayerPrefs.GetString(devicePasswordStr);
+        if (string.IsNullOrEmpty(devicePassward))
+        {
+            var secret = new byte[32];
+            System.Security.Cryptography.RandomNumberGenerator.Create().GetBytes(secret);
+            devicePassward = Convert.ToBase64String(secret);
+            PlayerPrefs.SetString(devicePasswordStr, devicePassward);
+        }
         LoginWithEmail(deviceEmail, devicePassward, successAction, defAction);
     }
 
@@ -175,6 +185,8 @@ public class SFireBaseAuth
             EmailClientManager.CheckHasEmailFolder();
         }, () =>
         {
+            // Without the remote data the player is not counted as logged in, so the next check logs in again.
+            isLogin = false;
         });
         isLogin = true;
     }

@@ -58,7 +58,7 @@ public class SFireBaseDataBase
     {
         reference.Child(originPath).Child(path).SetRawJsonValueAsync(json).ContinueWith(task =>
         {
-            if (task.IsCompleted)
+            if (!task.IsFaulted && !task.IsCanceled)
             {
                 if (success != null)
                 {
@@ -84,7 +84,7 @@ public class SFireBaseDataBase
     {
         reference.Child(originPath).Child(userPath).Child(path).SetRawJsonValueAsync(json).ContinueWith(task =>
         {
-            if (task.IsCompleted)
+            if (!task.IsFaulted && !task.IsCanceled)
             {
                 if (success != null)
                 {
@@ -111,7 +111,7 @@ public class SFireBaseDataBase
         var path = userPath + "/" + SFireBaseAuth.Instance.CurUser.UserId;
         reference.Child(originPath).Child(path).Child(key).SetValueAsync(value).ContinueWith(task =>
         {
-            if (task.IsCompleted)
+            if (!task.IsFaulted && !task.IsCanceled)
             {
                 if (success != null)
                 {
@@ -137,7 +137,7 @@ public class SFireBaseDataBase
     {
         reference.Child(originPath).Child(path).Child(key).SetValueAsync(value).ContinueWith(task =>
         {
-            if (task.IsCompleted)
+            if (!task.IsFaulted && !task.IsCanceled)
             {
                 if (success != null)
                 {
@@ -179,7 +179,7 @@ public class SFireBaseDataBase
     {
         reference.Child(originPath).Child(path).RemoveValueAsync().ContinueWith(task =>
         {
-            if (task.IsCompleted)
+            if (!task.IsFaulted && !task.IsCanceled)
             {
                 if (success != null)
                 {

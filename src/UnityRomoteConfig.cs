@@ -77,11 +77,11 @@ public class UnityRomoteConfig
 		defValue = RemoteSettings.GetString (key, defValue);
 		PlayerPrefs.SetString ("RemoteSetting" + key, defValue);
 
-		// The value must be comma-separated numbers: "1,2.5" gives [1, 2.5]; any other entry makes
-		// float.Parse throw.
+		// The value must be comma-separated numbers with a dot for decimals, whatever the device
+		// locale: "1,2.5" gives [1, 2.5]; any other entry makes float.Parse throw.
 		string[] txts = defValue.Split (',');
 		for (int i = 0; i < txts.Length; i++) {
-			ret.Add (float.Parse (txts [i]));
+			ret.Add (float.Parse (txts [i], System.Globalization.CultureInfo.InvariantCulture));
 		}
 		return ret;
 	}
