@@ -1,4 +1,5 @@
 using Xunit;
+using static Tests.Machines;
 
 namespace Tests
 {
@@ -12,6 +13,10 @@ namespace Tests
             Assert.Equal("5,000.00", run.Last("LobbyUIRoot/LobbyUIButton/TotalCredits"));
             Assert.Equal("1", run.Last("LobbyUIRoot/LobbyUIButton/CurLevel"));
             Assert.Equal("0.00%", run.Last("LobbyUIRoot/LobbyUIButton/CurExp"));
+
+            // A saved level up to the top level (150) is kept on the next start.
+            Save(device, p => p["int:GameData_CurLevel"] = 130);
+            Assert.Equal("130", device.Play("wait 5\nshow\n").Last("LobbyUIRoot/LobbyUIButton/CurLevel"));
         }
     }
 }

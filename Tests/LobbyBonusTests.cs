@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -36,6 +37,13 @@ namespace Tests
             Assert.NotNull(run.At(1, Daily + "CheckTomorrow"));
             Assert.Contains("! no active object " + Daily + "CollectButton", run.Errors);
             Assert.Equal(5000 + 1000 * Vip3Daily, Money(run.Last(Credits)), 2);
+
+            // The lucky points paid are the day's shown on the form (here set remotely to 300).
+            using var other = new Device();
+            File.WriteAllText(other.RemoteSettings, "{\"dailyBonusBaseLuckyPoints\": 300}");
+            run = other.Play($"wait 5\nclick LobbyUIRoot/ShowDailyBonusButton\nwait 2\nshow\nclick {Daily}CollectButton\nwait 4\n");
+            Assert.Equal("+300.00  Lucky Points", run.At(0, Daily + "LuckyPoints"));
+            Assert.Equal(300, Saved(other, "float:LuckyStarData_LuckyPoint"));
         }
 
         [Fact]

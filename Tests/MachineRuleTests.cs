@@ -109,18 +109,18 @@ namespace Tests
         }
 
         [Fact]
-        public void Exp_past_the_need_levels_up_once_per_gain_and_carries_the_rest()
+        public void Exp_past_the_need_levels_up_for_each_need_it_passes_and_carries_the_rest()
         {
             VipData.Instance.vipLevel.data = 1;
             data.CurLevel = 1;
             data.CurExp = 0;
             float need1 = data.LevelUPNeedExp;
-            data.AddCurExp(need1 + 2500);
-            Assert.Equal((2, 2500f), (data.CurLevel, data.CurExp));
-            // 2,500 is past level 2's need too, but only the next gain takes the next level.
+            data.CurLevel = 2;
             float need2 = data.LevelUPNeedExp;
+            data.CurLevel = 1;
+            // 2,500 past level 1's need is past level 2's need too: one gain takes both levels.
             Assert.True(need2 < 2500);
-            data.AddCurExp(0);
+            data.AddCurExp(need1 + 2500);
             Assert.Equal((3, 2500 - need2), (data.CurLevel, data.CurExp));
 
             data.CurLevel = GameData.MaxLevel;

@@ -184,7 +184,7 @@ namespace Tests
             using (var device = new Device { Seed = 22 })
             {
                 var run = device.Play(Enter(1) + Spin + "wait 15\nshow\nclick " + UI + "MegaBet\nwait 1\nshow\nclick " + Lucky + "RedButton\nwait 2\nshow\n" +
-                    "click " + Lucky + "DiamondButton\nwait 2\nshow\nclick " + Lucky + "TakeWinButton\nwait 3\nshow\n");
+                    "click " + Lucky + "DiamondButton\nwait 2\nshow\nclick " + Lucky + "TakeWinButton\nclick " + Lucky + "TakeWinButton\nwait 3\nshow\n");
                 Assert.Empty(run.Errors);
                 double won = Money(run.At(0, UI + "WinCredits")), credits = Money(run.At(0, UI + "TotalCredits"));
                 Assert.Equal(("TAKE WINNINGS:" + N(won, 0), N(credits - won)), (run.At(1, Lucky + "WinCredits"), run.At(1, UI + "TotalCredits")));
@@ -194,7 +194,8 @@ namespace Tests
                 Assert.Equal("sprite Diamond", run.At(3, Lucky + "Poker1"));
                 Assert.Equal("TAKE WINNINGS:" + N(8 * won, 0), run.At(3, Lucky + "WinCredits"));
                 Assert.Empty(run.Under(4, Lucky));
-                // Paid into the balance; the level's counter shows it at the next round's end.
+                // Paid once into the balance, though take winnings was pressed twice; the level's
+                // counter shows it at the next round's end.
                 Assert.Equal(credits - won + 8 * won, Saved(device, "float:GameData_TotalCredits"));
             }
             using (var device = new Device { Seed = 7 })

@@ -18,6 +18,7 @@ public class AnmClip : MonoBehaviour
     void Start()
     {
         clipAnimator = GetComponent<Animator>();
+        InitClip();
     }
 
     private void InitClip()

@@ -141,9 +141,15 @@ public class BigWinAnm : MonoBehaviour
         winCreditsText.isStop = true;
     }
 
+    bool isCollected;
     void CollectCredits()
     {
-
+        // Collects once, also when tapped again or auto-collected in test mode while closing.
+        if (isCollected)
+        {
+            return;
+        }
+        isCollected = true;
 
 
         transform.Find("BetAnm").gameObject.SetActive(false);

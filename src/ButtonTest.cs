@@ -10,11 +10,11 @@ public class ButtonTest:MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-        // Raises the global time scale by one, which also speeds up scaled-time tweens and
+        // Raises the global time scale by ten, which also speeds up scaled-time tweens and
         // InvokeRepeating timers.
         btn10.onClick.AddListener(() =>
         {
-            Time.timeScale += 1;
+            Time.timeScale += 10;
             // Shows two decimals, e.g. 3 appears as "3.00".
             speed.text = Time.timeScale.ToString("n2");
         });
@@ -27,7 +27,7 @@ public class ButtonTest:MonoBehaviour {
 
         btn1.onClick.AddListener(() =>
         {
-            Time.timeScale += 10;
+            Time.timeScale += 1;
             speed.text = Time.timeScale.ToString("n2");
         });
 	}

@@ -90,10 +90,10 @@ public class DailyBonusForm : MonoBehaviour
         if (DaliyBonusData.GetInstance().CanCollectBonus())
         {
             // The collected day value is scaled by the VIP daily bonus rate. The lucky points
-            // added are a fixed 500, not the value shown on the form.
+            // added are the collected day's, as shown on the form.
             float bonus = DaliyBonusData.GetInstance().CollectDailyBonus() * VipData.Instance.GetCurVipInfo().dailyBonusBet;
             GameData.GetCredits(bonus);
-            LuckyStarData.Instance.LuckyPoint += 500;
+            LuckyStarData.Instance.LuckyPoint += DaliyBonusData.GetInstance().GetLuckyPointsWithDayIndex(DaliyBonusData.GetInstance().LastCollectBonusIndex);
             // Reads zero after collecting, since the stored day now equals today.
             curRewardValueText.text = "0.00";
             Sound.instances.PlayEffect("UI_Colloect");

@@ -70,10 +70,10 @@ public class GameData {
                 return;
             }
             curExp = value;
-            // Only one level-up happens per assignment. For example, with 100 needed and a new
-            // value of 250, experience becomes 150 and the level rises by one, even though 150
-            // still exceeds the next threshold.
-            if (curExp >= LevelUPNeedExp) {
+            // A level-up happens for each threshold passed. For example, with 100 needed and a new
+            // value of 250, experience becomes 150 and the level rises by one, then again while
+            // 150 still reaches the next threshold.
+            while (curExp >= LevelUPNeedExp) {
                 curExp -= LevelUPNeedExp;
                 CurLevel++;
             }
@@ -222,8 +222,8 @@ public class GameData {
         totalGetCredits = PlayerPrefs.GetFloat(TotalGetCreditsStr, 1);
         totalWinCredits = PlayerPrefs.GetFloat(TotalWinCreditsStr, 1);
         totalCostCredits = PlayerPrefs.GetFloat(TotalCostCreditsStr, 1);
-        // The loaded level is capped at 120, which is lower than MaxLevel.
-        curLevel = Mathf.Min(120, curLevel);
+        // The loaded level is capped at MaxLevel.
+        curLevel = Mathf.Min(MaxLevel, curLevel);
         // Touching the VIP singleton forces it to initialise together with the game data.
         VipData.Instance.ToString();
     }

@@ -67,8 +67,8 @@ public class LevelCTL03 : MonoBehaviour, NLevelCTL.ICheckSpinResult, NLevelCTL.I
 
 
         // The bet stays locked from the first egg until the free-spin round that follows the fifth
-        // egg ends.
-        if (levelCtl.spinResult.FreeSpinCardNum >= 3)
+        // egg ends; during that round no egg is left to fill.
+        if (levelCtl.spinResult.FreeSpinCardNum >= 3 && curFreeSpinProgress < 5)
         {
             LevelUIButtons.instance.LockTheBet();
             AddFreeSpinProgress(1);

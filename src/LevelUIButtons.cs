@@ -313,6 +313,7 @@ public class LevelUIButtons : MonoBehaviour {
 		LevelCTL.ListenStateType(LevelCTL.LevelStateType.ARoundStart, () => {
 			btn.transform.DOScaleY(0, 0.2f).OnComplete(() => {
 				btn.gameObject.SetActive(false);
+				btn.transform.localScale = Vector3.one;
 			});
 		});
 	}

@@ -65,6 +65,7 @@ public class LuckyCards : MonoBehaviour {
     {
         MiniGameManeger.instance.miniGameMask.SetActive(true);
         gameObject.SetActive(true);
+        transform.localScale = Vector3.one;
         // The stake leaves the player's credits now and comes back only through GameOver.
         GameData.gameData.TotalCredits -= credits;
         LevelUIButtons.instance.PlayTotalCreditsAnm();
@@ -169,6 +170,8 @@ public class LuckyCards : MonoBehaviour {
 
     public void GameOver()
     {
+        // The buttons stay off while the form closes, so the winnings are taken once.
+        SetButton(false);
         MiniGameManeger.instance.miniGameMask.SetActive(false);
         // This pays whatever total remains: the stake, the multiplied win, or 0 after a loss.
         GameData.gameData.TotalCredits += totalWinCredits;

@@ -52,7 +52,7 @@ public class MiniGameManeger : MonoBehaviour {
     {
         string path = "10MiniGame/" + gameName + "/" + gameName;
         GameObject gameObject = GameObject.Instantiate(Resources.Load<GameObject>(path));
-        gameObject.transform.SetParent(instance.transform);
+        gameObject.transform.SetParent(instance.transform, false);
     }
 
     public static void ShowMask(float alpha = 0.8f)

@@ -52,13 +52,13 @@ public class ProbtyManager {
 
     void GetConfig() {
         // Default per-band target rates, which remote config can override. Every element must
-        // parse as a float.
+        // parse as a float with a dot for decimals, whatever the device locale.
         var backRateConfigStr = "2,0.95,0.905,0.905,0.91,0.91,0.91,0.91,0.91,0.91,0.91,0.91,0.91";
         var str = UnityRomoteConfig.Instance.GetString("gameBackRate", backRateConfigStr);
         var strs = str.Split(',');
         backRateConfig.Clear();
         for (int i = 0; i < strs.Length; i++) {
-            backRateConfig.Add(float.Parse(strs[i]));
+            backRateConfig.Add(float.Parse(strs[i], System.Globalization.CultureInfo.InvariantCulture));
         }
     }
 

@@ -57,7 +57,9 @@ public class UIMyButtonScale : MonoBehaviour, IPointerClickHandler, IPointerDown
 
         if (isOnLongDownEvent)
         {
-            // Invoked by method name, so renaming LongDownEvent breaks the long press.
+            // Invoked by method name, so renaming LongDownEvent breaks the long press. An earlier
+            // press's call is dropped, so each press times its own second.
+            CancelInvoke("LongDownEvent");
             Invoke("LongDownEvent", 1f);
         }
     }

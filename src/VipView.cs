@@ -41,10 +41,10 @@ public class VipView : MonoBehaviour {
 	public void CloseView() {
 		Sound.instances.PlayEffect("audio_ui_back");
 
-		// The view is hidden when the scale tween ends, not destroyed, while the mask fades in
-		// parallel.
+		// The view is destroyed when the scale tween ends, while the mask fades in parallel; the
+		// next ShowView loads a new one.
 		transform.DOScaleY(0, 0.25f).OnComplete(()=>{
-			gameObject.SetActive(false);
+			Destroy(gameObject);
 		});
 		UIComForms.instance.CloseMask(0.25f);
 	}

@@ -64,6 +64,7 @@ public class WinLines : MonoBehaviour
         loadLines.Add(new OneLine(new int[]{ 8,2,1,3,3, 3,3,3 }));
         loadLines.Add(new OneLine(new int[]{ 8,3,1,3,3, 3,3,3 }));
         loadLines.Add(new OneLine(new int[]{ 8,3,1,2,3, 3,3,3 }));
-        return loadLines;
+        // Only the configured number of lines is used, at most the twelve written here.
+        return loadLines.GetRange(0, Mathf.Min(lineName, loadLines.Count));
     }
 }
