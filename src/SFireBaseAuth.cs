@@ -185,7 +185,8 @@ public class SFireBaseAuth
             EmailClientManager.CheckHasEmailFolder();
         }, () =>
         {
-            // Without the remote data the player is not counted as logged in, so the next check logs in again.
+            // Without the remote data the player is not counted as logged in, so the next check
+            // logs in again.
             isLogin = false;
         });
         isLogin = true;
