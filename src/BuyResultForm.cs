@@ -15,11 +15,11 @@ public class BuyResultForm : MonoBehaviour {
         okButton.onClick.AddListener(CloseForm);
     }
     
-    public void ShowFormText(bool isSuccess, AProduct id)
+    public void ShowFormText(bool isSuccess, AProduct product)
     {
         // The credits shown are the product's credits times the VIP purchase factor, matching what
         // the shop reports.
-        float credits = id.credits* VipData.Instance.GetCurVipInfo().coinsPurchaseBet;
+        float credits = product.credits* VipData.Instance.GetCurVipInfo().coinsPurchaseBet;
         successTips.SetActive(isSuccess);
         failedTips.SetActive(!isSuccess);
         if (isSuccess)

@@ -19,9 +19,9 @@ public class ShopManager
         }
     }
 
-    public static void BuyProducts(AProduct productId)
+    public static void BuyProducts(AProduct product)
     {
-        string key = productId.key;
+        string key = product.key;
         string EventName = "ToBuy32";
         var eventValues = new Dictionary<string, object>();
         eventValues.Add("productID", key);
@@ -29,24 +29,24 @@ public class ShopManager
         eventValues.Add("BuyTime", DateTime.Now.Day + "_"+ DateTime.Now.Hour);
         Analytics.CustomEvent(EventName, eventValues);
         UnityIAPManager.BuyProducts(key, (arge) => {
-            VipData.Instance.AddVipExp(productId.vipPoints);
-            GameData.GetCredits(productId.credits * VipData.Instance.GetCurVipInfo().coinsPurchaseBet);
-            LuckyStarData.Instance.LuckyPoint += productId.luckyPoint;
-            BuyResult(true, productId);
-            Debug.Log("购买成功==>" + arge + "==>" + productId.key + productId.credits);
+            VipData.Instance.AddVipExp(product.vipPoints);
+            GameData.GetCredits(product.credits * VipData.Instance.GetCurVipInfo().coinsPurchaseBet);
+            LuckyStarData.Instance.LuckyPoint += product.luckyPoint;
+            BuyResult(true, product);
+            Debug.Log("购买成功==>" + arge + "==>" + product.key + product.credits);
             if (LevelUIButtons.instance)
             {
                 LevelUIButtons.instance.PlayTotalCreditsAnm(1f);
             }
         }, () => {
-            BuyResult(false, productId);
+            BuyResult(false, product);
         });
     }
 
-    public static void BuyResult(bool isSuccess, AProduct id)
+    public static void BuyResult(bool isSuccess, AProduct product)
     {
         var res = LoadPrefab.LoadUI<BuyResultForm>("BuyResultForm", UIComForms.instance.transform);
-        res.ShowFormText(isSuccess, id);
+        res.ShowFormText(isSuccess, product);
     }
 
     public static void BuyResult(bool isSuccess, float value)
