@@ -31,12 +31,12 @@ public class BuyResultForm : MonoBehaviour {
     public void ShowFormText(bool isSuccess, float value)
     {
         // The value is cut to a whole number before display. For example, 1234.9 shows as "1,234".
-        float id = (int)value;
+        float credits = (int)value;
         successTips.SetActive(isSuccess);
         failedTips.SetActive(!isSuccess);
         if (isSuccess)
         {
-            successText.text = "You get " + id.ToString("n0") + " credits!";
+            successText.text = "You get " + credits.ToString("n0") + " credits!";
         }
     }
 
