@@ -11,8 +11,7 @@ public class AProduct
     public AProduct(string itemkey, string defconfig)
     {
         key = itemkey;
-        var config = defconfig;
-        string[] data = config.Split(',');
+        string[] data = defconfig.Split(',');
         if (data.Length >= 3)
         {
             price = float.Parse(data[0], CultureInfo.InvariantCulture);
