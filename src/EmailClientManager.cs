@@ -58,11 +58,10 @@ public class EmailClientManager
     public static void CreatEmailFolder(UnityAction act = null)
     {
         string path = "UserEmail/" + SFireBaseAuth.Instance.CurUser.UserId + "/SystemEmail";
-        string content = string.Empty;
        
         // Seeds the per-user state record under the key "SystemEmail" with empty content, so later
         // reads find no read-state entries.
-        string json = JsonUtility.ToJson(new AEmail { content = content,title="SystemEmail",senderTime= 10000});
+        string json = JsonUtility.ToJson(new AEmail { content = string.Empty,title="SystemEmail",senderTime= 10000});
         SFireBaseDataBase.Instance.PostData(path, json, act);
     }
 
