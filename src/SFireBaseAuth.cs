@@ -102,20 +102,20 @@ public class SFireBaseAuth
         fsLocalUserData = new FSUserData();
     }
 
-    public void LoginWithEmail(string email, string password, UnityAction<Task<FirebaseUser>> successAction, UnityAction<Task> defAction)
+    public void LoginWithEmail(string email, string password, UnityAction<Task<FirebaseUser>> successAction, UnityAction<Task> failedAction)
     {
         auth.SignInWithEmailAndPasswordAsync(email, password).ContinueWith(task =>
         {
             if (task.IsCanceled)
             {
-                defAction(task);
+                failedAction(task);
                 Debug.LogError("SignInWithEmailAndPasswordAsync was canceled.");
                 return;
             }
             if (task.IsFaulted)
             {
                 Debug.LogError("SignInWithEmailAndPasswordAsync encountered an error: " + task.Exception);
-                CreateUser(email, password, successAction, defAction);
+                CreateUser(email, password, successAction, failedAction);
                 return;
             }
            
@@ -127,7 +127,7 @@ public class SFireBaseAuth
         });
     }
 
-    public void LoginWithDevice(UnityAction<Task<FirebaseUser>> successAction, UnityAction<Task> defAction)
+    public void LoginWithDevice(UnityAction<Task<FirebaseUser>> successAction, UnityAction<Task> failedAction)
     {
         var deviceEmail = SystemInfo.deviceUniqueIdentifier + "@gmail.com";
         // The password is a random secret made on first login and kept on this device, not the
@@ -140,21 +140,21 @@ public class SFireBaseAuth
             devicePassward = Convert.ToBase64String(secret);
             PlayerPrefs.SetString(devicePasswordStr, devicePassward);
         }
-        LoginWithEmail(deviceEmail, devicePassward, successAction, defAction);
+        LoginWithEmail(deviceEmail, devicePassward, successAction, failedAction);
     }
 
-    void CreateUser(string email, string password, UnityAction<Task<FirebaseUser>> successAction, UnityAction<Task> defAction)
+    void CreateUser(string email, string password, UnityAction<Task<FirebaseUser>> successAction, UnityAction<Task> failedAction)
     {
         auth.CreateUserWithEmailAndPasswordAsync(email, password).ContinueWith(task => {
             if (task.IsCanceled)
             {
-                defAction(task);
+                failedAction(task);
                 Debug.LogError("CreateUserWithEmailAndPasswordAsync was canceled.");
                 return;
             }
             if (task.IsFaulted)
             {
-                defAction(task);
+                failedAction(task);
                 Debug.LogError("CreateUserWithEmailAndPasswordAsync encountered an error: " + task.Exception);
                 return;
             }
