@@ -71,9 +71,9 @@ public class UnityIAPManager : IStoreListener
         onsaleKeys.Add("onsale4p99test");
 
         allProductDic.Add("piggybank", new AProduct("piggybank", "1.99,120000,0"));
-        foreach (var a in allProductDic)
+        foreach (var item in allProductDic)
         {
-            allProdutcsKey.Add(a.Key);
+            allProdutcsKey.Add(item.Key);
         }
 
     }
