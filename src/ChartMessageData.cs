@@ -204,12 +204,12 @@ public class ChartMessageData {
 
         string nodePath = "ChartRooms/" + roomId;
         AChartMessage mes = AChartMessage.CreateMyPlayerChart(content);
-        string json2 = JsonUtility.ToJson(mes);
+        string json = JsonUtility.ToJson(mes);
         // The stamp is set before posting, so a failed post still starts the wait.
         lastSendTime = DateTime.UtcNow.ToFileTimeUtc();
         // The message is keyed by its FILETIME, so within a room a later message sorts after an
         // earlier one.
-        SFireBaseDataBase.Instance.PostData(nodePath + "/" + mes.time, json2,
+        SFireBaseDataBase.Instance.PostData(nodePath + "/" + mes.time, json,
             delegate
             {
                 if (onSuccess != null)

@@ -73,9 +73,9 @@ public class ChartMessageUI : MonoBehaviour
             {
                 AChartMessage message = AChartMessage.CreateMyPlayerChart(content);
 
-                string json2 = JsonUtility.ToJson(message);
+                string json = JsonUtility.ToJson(message);
 
-                SFireBaseDataBase.Instance.PostData(nodePath + "/" + message.time, json2, delegate
+                SFireBaseDataBase.Instance.PostData(nodePath + "/" + message.time, json, delegate
                 {
                     lastSendTime = DateTime.UtcNow;
                     inputField.text = string.Empty;
