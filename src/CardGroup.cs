@@ -43,7 +43,7 @@ public class CardGroup : MonoBehaviour
 	{
 		if(groupAnm==null)
 		{
-			groupAnm = Instantiate(anm) as GameObject;
+			groupAnm = Instantiate(anm);
 			groupAnm.gameObject.name = "groupAnm_"+cardGroupInt.ToString();
             groupAnm.transform.SetParent(this.transform);
 		}

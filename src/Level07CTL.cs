@@ -109,7 +109,7 @@ public class Level07CTL : MonoBehaviour, NLevelCTL.ISetSpinResult, NLevelCTL.IFr
             item.isSeted = false;
         }
 
-        this.levelCtl.Invoke(new UnityAction(this.levelCtl.ASpinStart), 4f);
+        this.levelCtl.Invoke(this.levelCtl.ASpinStart, 4f);
     }
     #endregion
 

@@ -57,7 +57,7 @@ public class LevelCTL10 : MonoBehaviour, NLevelCTL.IStartComb, NLevelCTL.IOnComb
     {
 
         // Scheduled 1.2s ahead, so the spin-end handling sees the types changed below.
-        this.levelCtl.Invoke(new UnityAction(this.levelCtl.OnSpinAnmPlayEnd), 1.2f);
+        this.levelCtl.Invoke(this.levelCtl.OnSpinAnmPlayEnd, 1.2f);
         if (Tools.Probty(this.allWildProbty))
         {
             Sound.instances.PlayEffect("Sound_accelerate");
