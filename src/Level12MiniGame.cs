@@ -52,9 +52,8 @@ public class Level12MiniGame : MonoBehaviour
         curLetter = 0;
         for (int i = 0; i < LetterButtons.Count; i++)
         {
-            int index = i;
-            LetterButtons[index].enabled = true;
-            LetterButtons[index].GetComponentInChildren<Text>().text = " ";
+            LetterButtons[i].enabled = true;
+            LetterButtons[i].GetComponentInChildren<Text>().text = " ";
         }
         RefreshWinCredits();
     }

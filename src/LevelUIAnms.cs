@@ -67,7 +67,6 @@ public class LevelUIAnms : MonoBehaviour {
 
 	void PlayRoundWinAnm(){
 		float win = LevelCTL.instance.ARoundWinCredits;
-		float time = win / GameData.gameData.CurBet * 0.5f;
 
 		isPlaying = true;
 		// Win tiers stack rather than replace each other. With bet 100 and win 2500, big plays at
