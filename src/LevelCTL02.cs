@@ -58,20 +58,20 @@ public class LevelCTL02 : MonoBehaviour, NLevelCTL.ISetSpinResult, NLevelCTL.ICh
             int allCardCount = Cards.instance.allCardsInGame.Count;
             for (int i = 0; i < allCardCount; i++)
             {
-                ACard ca = Cards.instance.allCardsInGame[i];
-                Card02 c2 = Cards.instance.allCardsInGame[i].GetComponent<Card02>();
+                ACard aCard = Cards.instance.allCardsInGame[i];
+                Card02 card02 = Cards.instance.allCardsInGame[i].GetComponent<Card02>();
 
-                if (ca.cardType == ACardProb.CardType.Wild)
+                if (aCard.cardType == ACardProb.CardType.Wild)
                 {
-                    c2.isStayInWild = true;
+                    card02.isStayInWild = true;
 
                 }
-                if (c2.isStayInWild)
+                if (card02.isStayInWild)
                 {
-                    ca.cardType = ACardProb.CardType.Wild;
+                    aCard.cardType = ACardProb.CardType.Wild;
                     // SetWildStayIn returning true counts as a new wild, and that delays result
                     // checking so its effect can show.
-                    if (c2.SetWildStayIn())
+                    if (card02.SetWildStayIn())
                     {
                         if (!hasNewWild)
                             hasNewWild = true;
