@@ -108,16 +108,16 @@ public class LevelCTL04 : MonoBehaviour, NLevelCTL.IPlaySpinWinAnm, NProbty.IWin
     public void PlaySpinWinAnm()
     {
         float delayTime = 0;
-        var card = Cards.GetCardNumInGame(ACardProb.CardType.ProgressPoint);
-        if (card.Count > 0)
+        var cards = Cards.GetCardNumInGame(ACardProb.CardType.ProgressPoint);
+        if (cards.Count > 0)
         {
-            AddBonusProgress(card.Count);
+            AddBonusProgress(cards.Count);
             delayTime = 1.5f;
 
-            card.ForEach((obj) =>
+            cards.ForEach((card) =>
             {
-                obj.NormalWinAnm();
-                obj.GetComponent<Card04>().PlayCardBonus();
+                card.NormalWinAnm();
+                card.GetComponent<Card04>().PlayCardBonus();
             });
         }
         // With symbols, the win animation waits 1.5 s so the card flights can finish. A full bar
