@@ -45,7 +45,7 @@ public class WinLines : MonoBehaviour
         allWinLines.AddRange(LoadLineData((int)winLineNum));
     }
 
-    List<OneLine> LoadLineData(int lineName)
+    List<OneLine> LoadLineData(int lineCount)
     {
         List<OneLine> loadLines = new List<OneLine>();
         // Index i of each array is the row checked in group i, with rows 1 to 3. The line checks
@@ -65,6 +65,6 @@ public class WinLines : MonoBehaviour
         loadLines.Add(new OneLine(new int[]{ 8,3,1,3,3, 3,3,3 }));
         loadLines.Add(new OneLine(new int[]{ 8,3,1,2,3, 3,3,3 }));
         // Only the configured number of lines is used, at most the twelve written here.
-        return loadLines.GetRange(0, Mathf.Min(lineName, loadLines.Count));
+        return loadLines.GetRange(0, Mathf.Min(lineCount, loadLines.Count));
     }
 }
