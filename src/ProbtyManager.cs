@@ -161,8 +161,8 @@ public class ProbtyManager {
         // The first normal card is always reset to 1 after the loop.
         CardData.instance.allNormalProb[0].cardChooseProbty = 1; //必须首次 必赢
        
-        bool isHaveCard = CardData.instance.allCardProbInfo.ContainsKey(ACardProb.CardType.FreeSpin);
-        if (isHaveCard) {
+        bool isHaveFreeSpin = CardData.instance.allCardProbInfo.ContainsKey(ACardProb.CardType.FreeSpin);
+        if (isHaveFreeSpin) {
             // FreeSpin and Wild counts each grow by 1, up to 10. Cards missing from the dictionary
             // are skipped.
             CardData.instance.allCardProbInfo[ACardProb.CardType.FreeSpin].cardChooseNum += 1;
@@ -170,8 +170,8 @@ public class ProbtyManager {
                Mathf.Min(10, CardData.instance.allCardProbInfo[ACardProb.CardType.FreeSpin].cardChooseNum);
         }
         
-        bool isHaveCard2 = CardData.instance.allCardProbInfo.ContainsKey(ACardProb.CardType.Wild);
-        if (isHaveCard2) {
+        bool isHaveWild = CardData.instance.allCardProbInfo.ContainsKey(ACardProb.CardType.Wild);
+        if (isHaveWild) {
             CardData.instance.allCardProbInfo[ACardProb.CardType.Wild].cardChooseNum += 1;
             CardData.instance.allCardProbInfo[ACardProb.CardType.Wild].cardChooseNum =
                Mathf.Min(10, CardData.instance.allCardProbInfo[ACardProb.CardType.Wild].cardChooseNum);
@@ -198,8 +198,8 @@ public class ProbtyManager {
         CardData.instance.allNormalProb[0].cardChooseProbty = 1; //必须首次 必赢
 
         //set Other prob
-        bool isHaveCard = CardData.instance.allCardProbInfo.ContainsKey(ACardProb.CardType.FreeSpin);
-        if (isHaveCard) {
+        bool isHaveFreeSpin = CardData.instance.allCardProbInfo.ContainsKey(ACardProb.CardType.FreeSpin);
+        if (isHaveFreeSpin) {
             // FreeSpin and Wild counts each drop by 1, down to 3, which mirrors the increase
             // above.
             CardData.instance.allCardProbInfo[ACardProb.CardType.FreeSpin].cardChooseNum -= 1;
@@ -207,8 +207,8 @@ public class ProbtyManager {
                Mathf.Max(3, CardData.instance.allCardProbInfo[ACardProb.CardType.FreeSpin].cardChooseNum);
         }
         //set Other prob
-        bool isHaveCard2 = CardData.instance.allCardProbInfo.ContainsKey(ACardProb.CardType.Wild);
-        if (isHaveCard2) {
+        bool isHaveWild = CardData.instance.allCardProbInfo.ContainsKey(ACardProb.CardType.Wild);
+        if (isHaveWild) {
             CardData.instance.allCardProbInfo[ACardProb.CardType.Wild].cardChooseNum -= 1;
             CardData.instance.allCardProbInfo[ACardProb.CardType.Wild].cardChooseNum =
                Mathf.Max(3, CardData.instance.allCardProbInfo[ACardProb.CardType.Wild].cardChooseNum);
