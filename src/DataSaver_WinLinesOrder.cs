@@ -30,14 +30,14 @@ public class DataSaver_WinLinesOrder : MonoBehaviour
     void SetLines()
     {
         winLines.Clear();
-        foreach (OneLineList l in lineOrders)
+        foreach (OneLineList lineList in lineOrders)
         {
-            OneLine one = new OneLine();
+            OneLine line = new OneLine();
             for (int i = 0; i < 8; i++)
             {
-                one.lineOrder[i] = l.alineList[i];
+                line.lineOrder[i] = lineList.alineList[i];
             }
-            winLines.Add(one);
+            winLines.Add(line);
         }
         Debug.Log("中奖线数量" + winLines.Count);
     }
