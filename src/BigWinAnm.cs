@@ -56,12 +56,12 @@ public class BigWinAnm : MonoBehaviour
     {
         // Win as a multiple of the bet: above 19.95 plays "awesome", above 9.95 "great", anything
         // lower "nice".
-        float c = _winCredits / GameData.gameData.CurBet;
-        if (c > 19.95f)
+        float winRate = _winCredits / GameData.gameData.CurBet;
+        if (winRate > 19.95f)
         {
             Sound.instances.PlayEffect("announcer_awesome");
         }
-        else if (c > 9.95f)
+        else if (winRate > 9.95f)
         {
             Sound.instances.PlayEffect("announcer_great");
         }
@@ -78,13 +78,13 @@ public class BigWinAnm : MonoBehaviour
 
     void LuckyPointAnm()
     {
-        float c = _winCredits / GameData.gameData.CurBet;
-        if (c > 7.99f)
+        float winRate = _winCredits / GameData.gameData.CurBet;
+        if (winRate > 7.99f)
         {
 
             // One star per 4x of bet, held between 3 and 20. A 40x win gives 10 stars, a 9x win
             // gives 3.
-            float num = Mathf.Clamp(c / 4, 3, 20);
+            float num = Mathf.Clamp(winRate / 4, 3, 20);
             
             StartCoroutine(SetLuckyStars(num));
 
@@ -117,16 +117,16 @@ public class BigWinAnm : MonoBehaviour
         onEndAct = endAct;
 
         _winCredits = winCredits;
-        float c = winCredits / GameData.gameData.CurBet;
+        float winRate = winCredits / GameData.gameData.CurBet;
         // The count-up lasts the win multiple in seconds, at most 20.
-        winCreditsText.DoDeltaChange(winCredits, 0, Mathf.Min(20, c));
+        winCreditsText.DoDeltaChange(winCredits, 0, Mathf.Min(20, winRate));
 
 
-        if (c > 7.99f)
+        if (winRate > 7.99f)
         {
 
             // Same formula as LuckyPointAnm, but truncated to an int for the award: 9.5 becomes 9.
-            float num = Mathf.Clamp(c / 4, 3, 20);
+            float num = Mathf.Clamp(winRate / 4, 3, 20);
             LuckyStarData.WinLuckyStar((int)num);
         }
     }
