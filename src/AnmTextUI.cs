@@ -64,7 +64,7 @@ public class AnmTextUI : MonoBehaviour
         MyValue = startValue;
         int pTimes = (int)(playTime * 20f);
         // Starts from startValue: with 0 to 100 over 1 second, each of 20 steps adds 5.
-        float deltaValue = ((float)(endValue - MyValue)) / pTimes;
+        float deltaValue = (endValue - MyValue) / pTimes;
         StartCoroutine(PlayDelat(MyValue, endValue, pTimes, deltaValue, OnPlayEnd));
     }
 

@@ -29,7 +29,7 @@ public class SFloat
 
 	public void Init ()
 	{
-		_data = (float)PlayerPrefs.GetFloat (key, defData);
+		_data = PlayerPrefs.GetFloat (key, defData);
 	}
 
 	public string GetKey ()
