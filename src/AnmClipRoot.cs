@@ -28,7 +28,6 @@ public class AnmClipRoot : MonoBehaviour
 
     public static void PlayAnmClip(string clipName)
     {
-        string strPath = string.Empty;
     }
 
     public static void PlayWinCreditsTextAnm(float startValue, float endValue, float playTime = 1)

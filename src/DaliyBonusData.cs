@@ -108,7 +108,6 @@ public class DaliyBonusData
     {
         float bonus = 0;
         int index = GetCurBonusIndex();
-        DateTime curT = ConnectInternet.instance.connectTime;
         bonus = GetBonusValueWithDayIndex(index);
         return bonus;
     }
@@ -117,7 +116,6 @@ public class DaliyBonusData
     {
         float luckyPoints = 0;
         int index = GetCurBonusIndex();
-        DateTime curT = ConnectInternet.instance.connectTime;
         luckyPoints = GetLuckyPointsWithDayIndex(index);
 
         return luckyPoints;

@@ -50,7 +50,6 @@ public class GameData {
             return totalDiamonds;
         }
         set {
-            var t = totalDiamonds;
             totalDiamonds = value;
             PlayerPrefs.SetFloat(totalDiamondsStr, totalDiamonds);
         }
