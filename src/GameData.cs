@@ -33,12 +33,12 @@ public class GameData {
             return totalCredits;
         }
         set {
-            var t = totalCredits;
+            var oldValue = totalCredits;
             totalCredits = value;
             PlayerPrefs.SetFloat(totalCreditsStr, totalCredits);
             // Listeners receive the old and the new balance so that displays can animate the
             // difference.
-            Messenger.Broadcast<float, float>(totalCreditsStr, t, totalCredits);
+            Messenger.Broadcast<float, float>(totalCreditsStr, oldValue, totalCredits);
         }
     }
 
