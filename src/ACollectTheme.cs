@@ -100,12 +100,12 @@ public class ACollectTheme : MonoBehaviour
     /// </summary>
     public float GetMaxChipValue()
     {
-        float minValue = 0f;
+        float maxValue = 0f;
         foreach (var item in allChips)
         {
-            minValue = Mathf.Max(minValue, item.GetChipValue());
+            maxValue = Mathf.Max(maxValue, item.GetChipValue());
         }
-        return minValue;
+        return maxValue;
     }
 
 
