@@ -8,8 +8,8 @@ public class LoadPrefab {
         // For example, Level03 loads Resources/00Level/Level03/prefabs/Level03. The instance is
         // not kept or returned.
         string path = "00Level/" + sceneIndex.ToString() + "/prefabs/" + sceneIndex.ToString();
-        GameObject tem = Resources.Load(path) as GameObject;
-        GameObject go = GameObject.Instantiate(tem);
+        GameObject prefab = Resources.Load(path) as GameObject;
+        GameObject.Instantiate(prefab);
     }
 
     /// <summary>
@@ -19,8 +19,8 @@ public class LoadPrefab {
         // Each UI prefab lives in a folder of the same name; for example, "Shop" becomes
         // 01UI/UI/Shop/Shop.
         string path = "01UI/UI/" + gname + "/" + gname;
-        GameObject tem = Resources.Load(path) as GameObject;
-        GameObject go = GameObject.Instantiate(tem);
+        GameObject prefab = Resources.Load(path) as GameObject;
+        GameObject go = GameObject.Instantiate(prefab);
         go.name = gname;
         if (parent) {
             go.transform.SetParent(parent);
@@ -33,8 +33,8 @@ public class LoadPrefab {
     /// </summary>
     public static T LoadUI<T>(string gname, Transform parent) {
         string path = "01UI/UI/" + gname + "/" + gname;
-        GameObject tem = Resources.Load(path) as GameObject;
-        GameObject go = GameObject.Instantiate(tem);
+        GameObject prefab = Resources.Load(path) as GameObject;
+        GameObject go = GameObject.Instantiate(prefab);
         go.name = gname;
         if (parent) {
             go.transform.SetParent(parent);
@@ -47,8 +47,8 @@ public class LoadPrefab {
     /// </summary>
     public static void LoadAnm(string gname, Transform parent) {
         string path = "02Anms/" + gname + "/" + gname;
-        GameObject tem = Resources.Load(path) as GameObject;
-        GameObject go = GameObject.Instantiate(tem);
+        GameObject prefab = Resources.Load(path) as GameObject;
+        GameObject go = GameObject.Instantiate(prefab);
         go.name = gname;
         if (parent) {
             go.transform.SetParent(parent);
