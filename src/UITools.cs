@@ -37,9 +37,8 @@ public static class UITools
     /// <summary>
     /// Same as above, but for an array the caller supplies, which may include inactive buttons.
     /// </summary>
-    public static void ButtonsAddListener(this Button[] go, UnityAction<AArge> act)
+    public static void ButtonsAddListener(this Button[] btns, UnityAction<AArge> act)
     {
-        Button[] btns = go;
 
 
 
