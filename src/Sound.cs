@@ -171,8 +171,8 @@ public class Sound : MonoBehaviour
     /// </summary>
     public void PlayBg(AudioClip clip)
     {
-        var curBgSoundName = m_bgSound.clip == null ? null : m_bgSound.clip ;
-        if (clip == curBgSoundName)
+        var curBgClip = m_bgSound.clip == null ? null : m_bgSound.clip ;
+        if (clip == curBgClip)
         {
             return;
         }
@@ -212,10 +212,10 @@ public class Sound : MonoBehaviour
         m_effectSound.PlayOneShot(ac, vol);
     }
 
-    public void PlayEffect(AudioClip audioName, float vol = 1.0f)
+    public void PlayEffect(AudioClip clip, float vol = 1.0f)
     {
 
-        m_effectSound.PlayOneShot(audioName, vol);
+        m_effectSound.PlayOneShot(clip, vol);
     }
 
     /// <summary>
