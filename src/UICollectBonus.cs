@@ -336,8 +336,8 @@ public class UICollectBonus : MonoBehaviour
     private int GetTimeInt(System.DateTime time)
     {
         // The epoch is 2017-01-01 local time; seconds fit in an int for about 68 years after it.
-        System.DateTime dt1970 = System.TimeZone.CurrentTimeZone.ToLocalTime(new System.DateTime(2017, 1, 1));
-        return (int)(time - dt1970).TotalSeconds;
+        System.DateTime epoch = System.TimeZone.CurrentTimeZone.ToLocalTime(new System.DateTime(2017, 1, 1));
+        return (int)(time - epoch).TotalSeconds;
     }
 
     /// <summary>
