@@ -69,7 +69,7 @@ public class AnmCoin : MonoBehaviour
         UIComForms.instance.CloseTopestMask();
     }
 
-    private void PlayAAnm(Transform trans, Vector3 midtrans, Transform startTrans, Transform endTrans)
+    private void PlayAAnm(Transform trans, Vector3 midPos, Transform startTrans, Transform endTrans)
     {
         // Toggling off then on restarts the particle system even when the coin is still active
         // from an earlier launch.
@@ -79,7 +79,7 @@ public class AnmCoin : MonoBehaviour
         trans.position = startTrans.position + new Vector3(UnityEngine.Random.Range(-10, 10),UnityEngine.Random.Range(-1,1),0);
         // First leg scatters toward a random point near the midpoint, second leg flies to the
         // target, then the coin hides for reuse.
-        trans.DOMove(midtrans + new Vector3(UnityEngine.Random.Range(-100, 100), UnityEngine.Random.Range(-100, 100), 0), 0.4f).SetEase(Ease.Linear).OnComplete(
+        trans.DOMove(midPos + new Vector3(UnityEngine.Random.Range(-100, 100), UnityEngine.Random.Range(-100, 100), 0), 0.4f).SetEase(Ease.Linear).OnComplete(
             () =>
             {
                 trans.DOMove(endTrans.position, 0.4f).SetEase(Ease.Linear).OnComplete(
