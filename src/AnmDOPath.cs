@@ -24,7 +24,7 @@ public class AnmDOPath : MonoBehaviour
 
     private Vector3 myStartPosition;
     private Vector3[] path;
-    private Tweener twm;
+    private Tweener tween;
 
     void Awake()
     {
@@ -77,9 +77,9 @@ public class AnmDOPath : MonoBehaviour
 
     void OnDisable()
     {
-        // twm is only set once PlayPathNow runs, so disabling before then, including during
+        // tween is only set once PlayPathNow runs, so disabling before then, including during
         // delayTime, reaches Kill with no tween.
-        twm.Kill();
+        tween.Kill();
         transform.position = myStartPosition;
     }
 
@@ -93,7 +93,7 @@ public class AnmDOPath : MonoBehaviour
     {
         if (gameObject != null && gameObject.activeInHierarchy)
         {
-            twm = transform.DOPath(path, playTime, pathType).SetLoops(loopTimes, loopType).SetEase(easeType).OnComplete(OnPlayEnd);
+            tween = transform.DOPath(path, playTime, pathType).SetLoops(loopTimes, loopType).SetEase(easeType).OnComplete(OnPlayEnd);
         }
     }
 
