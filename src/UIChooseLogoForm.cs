@@ -30,22 +30,22 @@ public class UIChooseLogoForm : MonoBehaviour
         int index = 1;
         while (true)
         {
-            GameObject a = GameObject.Instantiate(aLogo);
-            a.transform.SetParent(logos.transform);
-            a.GetComponent<Image>().sprite = PlayerData.LoadSpi(index);
-            if (a.GetComponent<Image>().sprite == null)
+            GameObject logo = GameObject.Instantiate(aLogo);
+            logo.transform.SetParent(logos.transform);
+            logo.GetComponent<Image>().sprite = PlayerData.LoadSpi(index);
+            if (logo.GetComponent<Image>().sprite == null)
             {
-                Destroy(a);
+                Destroy(logo);
                 break;
             }
             // Copied on each pass, because capturing index itself would give every button the
             // final loop value.
             int copyIndex = index;
-            a.GetComponent<Button>().onClick.AddListener(delegate ()
+            logo.GetComponent<Button>().onClick.AddListener(delegate ()
             {
                 ChooseALogo(copyIndex);
             });
-            a.SetActive(true);
+            logo.SetActive(true);
             index++;
         }
     }
