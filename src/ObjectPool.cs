@@ -52,9 +52,9 @@ public class ObjectPool<T> where T : MonoBehaviour {
     }
 
     public void BackAll() {
-        var c = allActiveList.Count;
+        var count = allActiveList.Count;
         // Iterates backwards because BackAObject removes items from allActiveList.
-        for (int i = c - 1; i >= 0; i--) {
+        for (int i = count - 1; i >= 0; i--) {
             BackAObject(allActiveList[i]);
         }
     }
