@@ -37,7 +37,7 @@ public class DailyBonusForm : MonoBehaviour
     void InitForm()
     {
         // Day slots are children named "1" to "7" under bonusesTrans.
-        for (int i = 1; i <= 7; i++)
+        for (int i = 1; i <= DaliyBonusData.MaxCollectIndex; i++)
         {
 
             bonusesTrans.Find(i.ToString()).GetComponentInChildren<Text>().text = DaliyBonusData.GetInstance().GetBonusValueWithDayIndex(i).ToString("n0") + "\ncredits";

@@ -80,7 +80,7 @@ public class DaliyBonusData
         {
             index = DaliyBonusData.GetInstance().LastCollectBonusIndex + 1;
             // After day 7 the streak wraps back to day 1.
-            if (index > 7)
+            if (index > MaxCollectIndex)
             {
                 index = 1;
             }
