@@ -71,12 +71,12 @@ public class DaliyBonusData
 
         // Uses day-of-year only, so a year change gives a negative difference. None of the
         // branches match, and the index stays 1.
-        int dt = curT.DayOfYear - DaliyBonusData.GetInstance().LastCollectBonusDay;
-        if (dt == 0)
+        int dayDiff = curT.DayOfYear - DaliyBonusData.GetInstance().LastCollectBonusDay;
+        if (dayDiff == 0)
         {
             index = 0;
         }
-        else if (dt == 1)
+        else if (dayDiff == 1)
         {
             index = DaliyBonusData.GetInstance().LastCollectBonusIndex + 1;
             // After day 7 the streak wraps back to day 1.
@@ -86,7 +86,7 @@ public class DaliyBonusData
             }
 
         }
-        else if (dt > 1)
+        else if (dayDiff > 1)
         {
             index = 1;
         }
