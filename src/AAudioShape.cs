@@ -32,10 +32,10 @@ public class AAudioShape:MonoBehaviour
     {
         // Maps a value of 50 to 1, so 25 gives colour (0.5, 0.5, 0.9).
         value *= 0.02f;
-        spi.DOColor(GetRandomColor(value), 0.1f);
+        spi.DOColor(GetColor(value), 0.1f);
     }
 
-    Color GetRandomColor(float cv)
+    Color GetColor(float cv)
     {
         return new Color(cv, 1-cv, 1-cv*0.2f,alpha);
     }
